@@ -1,8 +1,6 @@
 using System;
 using System.Windows.Forms;
 
-using N_AppConfEMIS;
-using N_ConfEMIS;
 using N_MultiCulture;
 using N_ArchiveEntry;
 

@@ -483,7 +483,7 @@ namespace N_BrileVia
 
             if( _oProtocol_FAS.TransmitFrame_FAS(oFrame_Tx_FAS) )
             {
-                string strSendACK = @"<" + N_Generics.CGenerics.CntrlCharInBrackets(N_Generics.CGenerics.ASCII.ACK);     
+                string strSendACK = @"<" + N_Generics.CGenerics.CntrlCharInBrackets(N_Generics.CGenerics.ASCII._ACK);     
                 
                 CArchiveEntry oArchiveEntry_SendACK = new CArchiveEntry(DateTime.Now, oFrame_Tx_FAS.ArchiveType, strSendACK);
             
@@ -501,7 +501,7 @@ namespace N_BrileVia
 
             if( _oProtocol_FAS.TransmitFrame_FAS(oFrame_Tx_FAS) )
             {
-                string strSendNAK = @"<" + N_Generics.CGenerics.CntrlCharInBrackets(N_Generics.CGenerics.ASCII.NAK);     
+                string strSendNAK = @"<" + N_Generics.CGenerics.CntrlCharInBrackets(N_Generics.CGenerics.ASCII._NAK);     
                 
                 CArchiveEntry oArchiveEntry_SendNAK = new CArchiveEntry(DateTime.Now, oFrame_Tx_FAS.ArchiveType, strSendNAK);
 
@@ -1206,7 +1206,7 @@ namespace N_BrileVia
 
 			
 			_ComPortSelect.PreferedComPortNo                 = _oConfig_XML.ComPortNo;
-			_ComPortSelect.Dictionary                        = new ComPortSelect.Dictionary_Delegate(CMultiCulture.GetResourceString);
+			_ComPortSelect.Dictionary                        = new N_ComPortSelect.ComPortSelect.Dictionary_Delegate(CMultiCulture.GetResourceString);
 			_ComPortSelect.MakeFormTopical();
 
 			
@@ -1792,9 +1792,9 @@ namespace N_BrileVia
     {
     	string strDatagram;
     	
-    	// A datagram containing the EVLAFEN key path, case-insensitively, is shown as
-    	// EVLAFENKeyPathDummy instead of its real text.
-    	if(!(oDatagram.DatagramStr.ToUpper().IndexOf(N_Protocol.CProtocol.EVLAFENKeyPathToUpper) == -1))	strDatagram = N_Protocol.CProtocol.EVLAFENKeyPathDummy;
+    	// A datagram containing the FMC key path, case-insensitively, is shown as
+    	// FMCKeyPathDummy instead of its real text.
+    	if(!(oDatagram.DatagramStr.ToUpper().IndexOf(N_Protocol.CProtocol.FMCKeyPathToUpper) == -1))	strDatagram = N_Protocol.CProtocol.FMCKeyPathDummy;
     	else        																					strDatagram = oDatagram.DatagramStr;
     	
         // The marker character is put back in front, so a resend from the combo box keeps the

@@ -5,6 +5,9 @@ namespace N_FAS
 {
     public static class C_FAS
     {
+        public const char STX_char = (char)CGenerics.ASCII._STX;
+        public const char ETX_char = (char)CGenerics.ASCII._ETX;
+
         public static int MaxFrameSize_FAS
         {
             get

@@ -1,5 +1,4 @@
 using N_Frame;
-using N_AppConfEMIS;
 using N_Protocol;
 using N_MultiCulture;
 using N_Generics;
@@ -56,10 +55,10 @@ namespace N_Frame
         private void BuildFrame_Tx_FTL (string strContent)
         {
             ClearBuffer ();
-            AppendToFrameBuffer (CGenerics.ASCII.STX);
+            AppendToFrameBuffer (CGenerics.ASCII._STX);
             AppendToFrameBuffer (BuildFrameTypeChar (this.FrameType));
             if (!string.IsNullOrEmpty ((strContent))) AppendToFrameBuffer (strContent);
-            AppendToFrameBuffer (CGenerics.ASCII.ETX);
+            AppendToFrameBuffer (CGenerics.ASCII._ETX);
 
             // The CRC covers everything from STX through ETX, so it must be computed before the
             // CRC chars are appended.

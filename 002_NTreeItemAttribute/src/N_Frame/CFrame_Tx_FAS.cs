@@ -41,13 +41,13 @@ namespace N_Frame
         private void BuildFrame_Tx_FAS(string strContent)
         {
             ClearBuffer();
-            AppendToFrameBuffer(N_Generics.CGenerics.ASCII.STX);
+            AppendToFrameBuffer(N_Generics.CGenerics.ASCII._STX);
 
             // Null or empty content still yields a valid frame of STX, ETX and checksum.
             if (!string.IsNullOrEmpty(strContent))
                 AppendToFrameBuffer(strContent);
                 
-            AppendToFrameBuffer(N_Generics.CGenerics.ASCII.ETX);
+            AppendToFrameBuffer(N_Generics.CGenerics.ASCII._ETX);
 
             // The checksum is taken over STX, content and ETX, so it must be computed after ETX is
             // appended and before the checksum characters.

@@ -4,12 +4,10 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 
 using N_Protocol;
-using N_Error;
 using N_Generics;
 using N_ConverterMethods;
 using N_FAS;
 using N_TreeItemAttribute;
-using N_Sequence;
 using N_ArchiveEntry;
 
 

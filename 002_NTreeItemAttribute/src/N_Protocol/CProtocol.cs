@@ -5,9 +5,6 @@ using N_Timeout;
 using N_ComPort;
 using N_Frame;
 using N_ArchiveEntry;
-using N_ArchiveEntryList;
-using N_LogbookEventParameter;
-using N_LogbookEvent;
 
 
 namespace N_Protocol

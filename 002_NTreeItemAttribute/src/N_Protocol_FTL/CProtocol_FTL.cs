@@ -4,18 +4,14 @@ using System.IO.Ports;
 using System.Diagnostics;
 
 using N_ArchiveEntry;
-using N_Command;
 using N_ComPort;
 using N_BrileVia;
-using N_Trace;
-using N_WaitingThread;
 using N_Protocol;
 using N_ConverterMethods;
 using N_Frame;
 using N_FTL;
 using N_Generics;
 using N_MultiCulture;
-using N_PortAdmin;
 
 using System.Net.Sockets;
 using N_Timeout;

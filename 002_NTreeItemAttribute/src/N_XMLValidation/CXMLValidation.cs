@@ -55,8 +55,8 @@ namespace N_XMLValidation
 
         /// <summary>
         /// Returns false at the first failing step and leaves the matching code and message in the
-        /// static fields. Schema warnings that reach the handler still set ValidationError, even
-        /// when the method returns true.
+        /// static fields. Schema warnings or errors that reach the handler set ValidationError, and
+        /// the method then returns false.
         /// </summary>
         public static bool XmlValidationOK(string strXmlPath, string strXsdPath)
         {
@@ -139,9 +139,9 @@ namespace N_XMLValidation
             if (string.IsNullOrEmpty(strXsdPath))
             {
                 // Keeps a ValidationError already set by the handler instead of overwriting it
-                // with ValidationOK.
-                if (_eValidationError == EValidationResult.unknown) _eValidationError = EValidationResult.ValidationOK; // workaround, if no ValidationError until
-                return true;
+                // with ValidationOK, and reports it.
+                if (_eValidationError == EValidationResult.unknown) _eValidationError = EValidationResult.ValidationOK;
+                return _eValidationError == EValidationResult.ValidationOK;
             };
 
 
@@ -253,10 +253,10 @@ namespace N_XMLValidation
             }
             oXmlReader.Close();
 
-            // Same guard as the well-formed-only path. A handler-set ValidationError survives, yet
-            // the method still returns true.
-            if (_eValidationError == EValidationResult.unknown) _eValidationError = EValidationResult.ValidationOK; // workaround, if no ValidationError until
-            return true;
+            // Same guard as the well-formed-only path. A handler-set ValidationError survives and
+            // makes the method return false.
+            if (_eValidationError == EValidationResult.unknown) _eValidationError = EValidationResult.ValidationOK;
+            return _eValidationError == EValidationResult.ValidationOK;
         }
 
 

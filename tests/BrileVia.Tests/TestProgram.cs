@@ -1,0 +1,133 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using N_ActivityFilter;
+using N_Archive;
+using N_BrileVia;
+using N_Protocol;
+using N_Protocol_FTL;
+using N_Thread_EDL;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts the program as Program.Main does. Its trees and its config file lie in the folder that
+/// the runtime names as the program's start folder (under a test host, the host's folder), so the
+/// shipped trees are copied there and each start begins without a config file, as a first start.
+/// </summary>
+static class TestProgram
+{
+    const BindingFlags Members = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+
+    public static string StartFolder { get { return Application.StartupPath; } }
+
+    public static string ConfigFile { get { return Path.ChangeExtension(Application.ExecutablePath, ".Config.xml"); } }
+
+    public static void PrepareStartFolder()
+    {
+        foreach (string strFile in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "EMISTree*"))
+            File.Copy(strFile, Path.Combine(StartFolder, Path.GetFileName(strFile)), true);
+        File.Delete(ConfigFile);
+    }
+
+    /// <summary>
+    /// A new process starts with the program's static state empty; the earlier form's handlers
+    /// and entries are dropped so each test runs as a fresh start.
+    /// </summary>
+    public static CMainForm Start(bool bPrepare = true)
+    {
+        if (bPrepare) PrepareStartFolder();
+        typeof(CExecuteDatagramList).GetField("ComboBoxTextEvent", Members).SetValue(null, null);
+        typeof(CProtocol_FTL).GetField("OnNewCommandHandler", Members).SetValue(null, null);
+        typeof(CProtocol_FTL).GetField("OnNewResultHandler", Members).SetValue(null, null);
+        if (CArchive.Archive != null) CArchive.Archive.Clear();
+        CActivityFilter.ArchiveEntryFilter = CActivityFilter.EArchiveEntryFilter.TEXT | CActivityFilter.EArchiveEntryFilter.QUESTION
+                                           | CActivityFilter.EArchiveEntryFilter.ACKs | CActivityFilter.EArchiveEntryFilter.ADFs;
+        CProtocol.TransactionRunning = false;
+        CProtocol.FrameSuccessionRunning = false;
+        CMainForm._bTcpIpActive = false;
+
+        CMainForm oForm = new CMainForm();
+        oForm.Show();
+        ComboBox oLine = Field<ComboBox>(oForm, "_DatagramLine_ComboBox");
+        Pump(() => CExecuteDatagramList._ThCopyOfDatagramLineComboBox == oLine, 5000);
+        return oForm;
+    }
+
+    public static void Stop(CMainForm oForm)
+    {
+        Field<N_ComPort.CComPort>(oForm, "_oComPort").Close();
+        oForm.Dispose();
+        Application.DoEvents();
+    }
+
+    /// <summary>
+    /// Runs the message loop until the condition holds; false when the time ran out.
+    /// </summary>
+    public static bool Pump(Func<bool> bCondition, int iTimeoutMs)
+    {
+        DateTime oEnd = DateTime.Now.AddMilliseconds(iTimeoutMs);
+        while (!bCondition())
+        {
+            if (DateTime.Now > oEnd) return false;
+            Application.DoEvents();
+            Thread.Sleep(10);
+        }
+        return true;
+    }
+
+    public static T Field<T>(object oObject, string strName)
+    {
+        return (T)oObject.GetType().GetField(strName, Members).GetValue(oObject);
+    }
+
+    public static object Call(object oObject, string strMethod, params object[] aoArgs)
+    {
+        MethodInfo oMethod = oObject.GetType().GetMethods(Members)
+            .First(m => m.Name == strMethod && m.GetParameters().Length == aoArgs.Length);
+        return oMethod.Invoke(oObject, aoArgs);
+    }
+
+    /// <summary>
+    /// Answers the next dialog of type T while a modal loop runs: a timer of the message loop
+    /// waits for it to open and hands it to the action.
+    /// </summary>
+    public static void WhenOpen<T>(Action<T> oAnswer) where T : Form
+    {
+        System.Windows.Forms.Timer oTimer = new System.Windows.Forms.Timer();
+        oTimer.Interval = 50;
+        oTimer.Tick += (s, e) =>
+        {
+            T oDialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+            if (oDialog == null) return;
+            oTimer.Stop();
+            oTimer.Dispose();
+            oAnswer(oDialog);
+        };
+        oTimer.Start();
+    }
+
+    /// <summary>
+    /// Waits for the program's next message box, returns its text and closes it.
+    /// </summary>
+    public static Func<string> CatchMessageBox()
+    {
+        string strText = null;
+        System.Windows.Forms.Timer oTimer = new System.Windows.Forms.Timer();
+        oTimer.Interval = 50;
+        oTimer.Tick += (s, e) =>
+        {
+            Form oBox = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm" && f.Visible);
+            if (oBox == null) return;
+            oTimer.Stop();
+            oTimer.Dispose();
+            strText = (string)oBox.GetType().GetField("msgbox_text", Members).GetValue(oBox);
+            oBox.Close();
+        };
+        oTimer.Start();
+        return () => strText;
+    }
+}
