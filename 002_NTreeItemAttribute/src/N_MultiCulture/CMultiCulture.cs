@@ -103,13 +103,14 @@ namespace N_MultiCulture
     }
 
     /// <summary>
-    /// Uses an exact, case-sensitive match against framework culture names, so "en-gb" is rejected.
+    /// Uses an exact, case-sensitive match against the names of all cultures the runtime knows, so
+    /// "en-gb" is rejected.
     /// </summary>
     private bool ValidNETCultureName(string strCultureName)
     {
       CultureInfo oCultureInfo;
 
-      CultureInfo[] RegisteredCultures = CultureInfo.GetCultures(CultureTypes.FrameworkCultures);
+      CultureInfo[] RegisteredCultures = CultureInfo.GetCultures(CultureTypes.AllCultures);
       for (int iCounter = 0; iCounter < RegisteredCultures.Length; iCounter++)
       {
         oCultureInfo = RegisteredCultures[iCounter];
