@@ -131,3 +131,89 @@ static class TestProgram
         return () => strText;
     }
 }
+
+/// <summary>
+/// What a user does on the main form, through the form's own controls and handlers.
+/// </summary>
+static class User
+{
+    public static void ChooseDevice(CMainForm oForm, int iDeviceType)
+    {
+        TestProgram.Field<ComboBox>(oForm, "_DeviceType").SelectedIndex = iDeviceType;
+    }
+
+    /// <summary>
+    /// Clicks the COM port control's button: connect, or disconnect when connected.
+    /// </summary>
+    public static void ClickComPort(CMainForm oForm)
+    {
+        N_ComPortSelect.ComPortSelect oSelect = TestProgram.Field<N_ComPortSelect.ComPortSelect>(oForm, "_ComPortSelect");
+        TestProgram.Field<Button>(oSelect, "_ComPortConnectButton").PerformClick();
+    }
+
+    public static void Type(CMainForm oForm, string strDatagram)
+    {
+        TestProgram.Field<ComboBox>(oForm, "_DatagramLine_ComboBox").Text = strDatagram;
+    }
+
+    public static void Enter(CMainForm oForm)
+    {
+        ComboBox oLine = TestProgram.Field<ComboBox>(oForm, "_DatagramLine_ComboBox");
+        TestProgram.Call(oForm, "ComboBoxLine_KeyDown", oLine, new KeyEventArgs(Keys.Enter));
+    }
+
+    public static void Transmit(CMainForm oForm)
+    {
+        TestProgram.Field<Button>(oForm, "_SendButton").PerformClick();
+    }
+
+    /// <summary>
+    /// Waits until the transaction is over and Send is enabled again.
+    /// </summary>
+    public static bool WaitReady(CMainForm oForm, int iTimeoutMs = 5000)
+    {
+        Button oSend = TestProgram.Field<Button>(oForm, "_SendButton");
+        return TestProgram.Pump(() =>
+        {
+            Thread oThread = TestProgram.Field<Thread>(oForm, "_oSendThread");
+            return oSend.Enabled && !CProtocol.TransactionRunning && (oThread == null || !oThread.IsAlive);
+        }, iTimeoutMs);
+    }
+
+    public static bool Logged(string strText)
+    {
+        return CArchive.Archive.ToArray().Any(e => e.ToString() == strText);
+    }
+
+    public static N_TreeItem.CTreeItemVariable Variable(CMainForm oForm, string strPath)
+    {
+        N_TreeItem.CTreeItemList oList = TestProgram.Field<N_TreeItem.CTreeItemList>(oForm, "_oTreeItemList");
+        return oList.GenTreeItemList.OfType<N_TreeItem.CTreeItemVariable>().First(v => v.Path == strPath);
+    }
+
+    /// <summary>
+    /// Mouse button pressed on the tree node of the path (a right click opens the details).
+    /// </summary>
+    public static void MouseDownOnTree(CMainForm oForm, string strPath, MouseButtons eButton, bool bDouble = false)
+    {
+        TreeView oTree = TestProgram.Field<TreeView>(oForm, "_BrileViaTree");
+        oTree.ExpandAll();
+        TreeNode oNode = Find(oTree.Nodes, strPath);
+        oTree.TopNode = oNode;
+        Application.DoEvents();
+        MouseEventArgs oArgs = new MouseEventArgs(eButton, bDouble ? 2 : 1, oNode.Bounds.X + 4, oNode.Bounds.Y + 4, 0);
+        TestProgram.Call(oForm, bDouble ? "ItemTree_MouseDoubleClick" : "ItemTree_MouseDown", oTree, oArgs);
+    }
+
+    static TreeNode Find(TreeNodeCollection oNodes, string strPath)
+    {
+        foreach (TreeNode oNode in oNodes)
+        {
+            string strNodePath = oNode.FullPath.Split(' ')[0];
+            if (strNodePath == strPath || strNodePath.EndsWith("," + strPath)) return oNode;
+            TreeNode oFound = Find(oNode.Nodes, strPath);
+            if (oFound != null) return oFound;
+        }
+        return null;
+    }
+}

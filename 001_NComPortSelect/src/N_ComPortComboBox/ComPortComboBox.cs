@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.IO.Ports;
 using System.Windows.Forms;
 using System.Resources;
@@ -46,6 +47,11 @@ namespace N_ComPortComboBox
         {
             _oComboBox.Items.Clear();
             string[] cstrRsComPortNames = SerialPort.GetPortNames();
+            // On Linux the names are /dev/tty* paths, while a port "COMn" is opened relative to the
+            // working folder; there the COMn entries of that folder (links to serial devices) are
+            // listed.
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+                cstrRsComPortNames = Array.ConvertAll(Directory.GetFileSystemEntries(".", "COM*"), Path.GetFileName);
             int iDimension_cstrRsComPortNames = cstrRsComPortNames.Length;
 
             if (iDimension_cstrRsComPortNames == 0)     // no COM-Ports available

@@ -505,6 +505,8 @@ namespace N_BrileVia
                 
                 CArchiveEntry oArchiveEntry_SendNAK = new CArchiveEntry(DateTime.Now, oFrame_Tx_FAS.ArchiveType, strSendNAK);
 
+                _oActivityView.ShowArchiveEntry_Invoke(oArchiveEntry_SendNAK);
+
             	return(true);
             }
         	return(false);
@@ -1644,8 +1646,8 @@ namespace N_BrileVia
         }	// end of 'ComPortSelectActivity'
         	
         /// <summary>
-        /// The receive handler is detached before closing, so a late frame no longer reaches this
-        /// form.
+        /// The receive and timeout handlers are detached before closing, so a late frame or timeout
+        /// no longer reaches this form.
         /// </summary>
         private void CloseProtocol()
         {
@@ -1654,6 +1656,7 @@ namespace N_BrileVia
             if(_oProtocol_FAS != null)
             {
 				_oProtocol_FAS.RxFrameReadyEvent    -= this.FrameReceived;
+				_oProtocol_FAS.ProtocolTimeoutEvent -= this.ProtocolTimeout;
 				_oProtocol_FAS.Close_FAS();
 				
 				_oProtocol_FAS = null;
@@ -1662,6 +1665,7 @@ namespace N_BrileVia
             if(_oProtocol_FTL != null)
             {
 				_oProtocol_FTL.RxFrameReadyEvent    -= this.FrameReceived;
+				_oProtocol_FTL.ProtocolTimeoutEvent -= this.ProtocolTimeout;
 				_oProtocol_FTL.Close_FTL();
 				
 				_oProtocol_FTL = null;
@@ -2177,7 +2181,8 @@ namespace N_BrileVia
         
         /// <summary>
         /// Raised by both protocol objects. The transaction ends only when the frame succession is
-        /// ready and no queued datagram remains.
+        /// ready, no queued datagram remains and the answered frame was not an ADF frame, which
+        /// always has further frames of its datagram behind it.
         /// </summary>
         private void FrameReceived(object sender, CFrame_Rx oFrame_Rx)
         {
@@ -2192,7 +2197,7 @@ namespace N_BrileVia
             
             if(N_Protocol.CProtocol.FrameSuccessionReady == true)
             {
-            	if(_oDatagramList.DatagramAvailable == false)
+            	if(_oDatagramList.DatagramAvailable == false && !(CExecuteDatagramList._oFrame_Tx != null && CExecuteDatagramList._oFrame_Tx.IsADFFrame))
             	{
            			TransactionReady_Invoke();
             	}
@@ -2229,7 +2234,8 @@ namespace N_BrileVia
 						N_Protocol.CProtocol.FrameSuccessionRunning = false;
 
             		// The counter is reset in ExecuteDatagramList. With "< 3", the first and
-            		// second AT timeouts of a run trigger a retry and later ones do not.
+            		// second AT timeouts of a run trigger a retry; the next one ends the
+            		// transaction.
             		_iTimeoutCounter_FTL ++;
             		if(_iTimeoutCounter_FTL < 3)
             		{
@@ -2244,6 +2250,7 @@ namespace N_BrileVia
             				SendAgain_FTL();
             			}
             		}
+            		else TransactionReady_Invoke();
             	}
             	else if(oTimeoutEvent.TimeoutParameter.TimeoutType == CTimeoutParameter.ETimeoutType.dT)
             	{

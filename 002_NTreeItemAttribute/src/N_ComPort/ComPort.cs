@@ -1,5 +1,6 @@
 using System;
 using System.IO.Ports;
+using System.Threading;
 
 namespace N_ComPort
 {
@@ -89,7 +90,30 @@ namespace N_ComPort
             }
 
             _bComPortInitialized = true;
+
+            // Mono never raises DataReceived, so there a reading thread raises ReadData instead.
+            if (Type.GetType("Mono.Runtime") != null) new Thread(ReadThread) { IsBackground = true }.Start();
             return true;
+        }
+
+        /// <summary>
+        /// Polls the port and raises ReadData for the bytes that arrived. It ends when Close clears
+        /// ComPortInitialized; a read that fails because the port was closed just ends it.
+        /// </summary>
+        private void ReadThread()
+        {
+            try
+            {
+                while (ComPortInitialized)
+                {
+                    if (BytesToRead > 0) OnReadData(new CReadData(this));
+                    else Thread.Sleep(2);
+                }
+            }
+            catch
+            {
+                if (ComPortInitialized) throw;
+            }
         }
 
 

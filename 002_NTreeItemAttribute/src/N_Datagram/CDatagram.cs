@@ -152,7 +152,7 @@ namespace N_Datagram
         string strDecomposedFrameStr;
         // The do-while lets an empty datagram still produce one frame. Full chunks go out as ADF,
         // and the rest closes with EOT for the last executable datagram, otherwise EOR. With the
-        // identifier still unknown, 600 characters give ADF_P (255), ADF_S (255), EOT_P (90).
+        // identifier still unknown, 600 characters give ADF_P (247), ADF_S (247), EOT_P (106).
         do
         {
           if (strDatagramStr.Length <= C_FTL.MaxContentSize_FTL)
@@ -164,7 +164,7 @@ namespace N_Datagram
           }
           else
           {
-            // Exactly 510 characters give one ADF and then a 255-character closing frame, never an
+            // Exactly 494 characters give one ADF and then a 247-character closing frame, never an
             // empty trailing frame.
             strDecomposedFrameStr = strDatagramStr.Substring(0, C_FTL.MaxContentSize_FTL);
             strDatagramStr = strDatagramStr.Remove(0, C_FTL.MaxContentSize_FTL);

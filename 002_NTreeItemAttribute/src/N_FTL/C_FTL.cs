@@ -32,11 +32,13 @@ namespace N_FTL
     }
 
     /// <summary>
-    /// Outgoing content is split into frames of at most this many characters.
+    /// Outgoing content is split into frames of at most this many characters. Seven framing
+    /// characters (STX, type, ETX and four CRC digits) and a frame shorter than MaxFrameSize_FTL
+    /// leave 247.
     /// </summary>
     public static int MaxContentSize_FTL
     {
-      get { return 255; }
+      get { return MaxFrameSize_FTL - 8; }
     }
 
     public static bool InvalidContentChar_FTL(char chFrameChar)

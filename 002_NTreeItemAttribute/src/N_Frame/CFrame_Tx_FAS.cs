@@ -22,7 +22,7 @@ namespace N_Frame
 
 
         /// <summary>
-        /// Maps only EOT, ACK and CAN; SYN and any other frame type fall through to unknown.
+        /// Maps only EOT, ACK, NAK and CAN; SYN and any other frame type fall through to unknown.
         /// </summary>
         private N_ArchiveEntry.CArchiveEntry.EArchiveType BuildArchiveType_Tx_FAS(CFrame.EFrameType eFrameType)
         {
@@ -30,6 +30,7 @@ namespace N_Frame
             {
                 case CFrame.EFrameType.EOT: return N_ArchiveEntry.CArchiveEntry.EArchiveType.OUTPUT_EOT;
                 case CFrame.EFrameType.ACK: return N_ArchiveEntry.CArchiveEntry.EArchiveType.OUTPUT_ACK;
+                case CFrame.EFrameType.NAK: return N_ArchiveEntry.CArchiveEntry.EArchiveType.OUTPUT_NAK;
                 case CFrame.EFrameType.CAN: return N_ArchiveEntry.CArchiveEntry.EArchiveType.OUTPUT_CAN;
                 case CFrame.EFrameType.SYN: break;
             }

@@ -228,23 +228,22 @@ namespace N_Protocol_FAS
                     case N_Generics.CGenerics.ASCII._ETX:
                         Received_ETX();
                         break;
-                    // DC3, DC4, SYN, EOT and CAN are all routed to Received_ETX, so the
-                    // Received_WAITON, Received_WAITOFF, Received_SYN and Received_CAN handlers
-                    // are never reached from here.
+                    // DC3, DC4, SYN and CAN go to their own handlers; EOT has none and is taken
+                    // like ETX.
                     case N_Generics.CGenerics.ASCII._DC3:
-                        Received_ETX();
+                        Received_WAITON();
                         break;
                     case N_Generics.CGenerics.ASCII._DC4:
-                        Received_ETX();
+                        Received_WAITOFF();
                         break;
                     case N_Generics.CGenerics.ASCII._SYN:
-                        Received_ETX();
+                        Received_SYN();
                         break;
                     case N_Generics.CGenerics.ASCII._EOT:
                         Received_ETX();
                         break;
                     case N_Generics.CGenerics.ASCII._CAN:
-                        Received_ETX();
+                        Received_CAN();
                         break;
                      default:
                         Received_AnyOther((char)(abyBuffer[iBufferPointer]));

@@ -141,6 +141,7 @@ namespace N_Thread_EDL
                 _strADF_Accumulator_Tx += oFrame_Tx_FTL.ContentOfFrame;
 
                 CArchiveEntry oArchiveEntry = new CArchiveEntry(DateTime.Now,
+                                                                oFrame_Tx_FTL.ProtocolType,
                                                                 CArchiveEntry.EArchiveType.OUTPUT_ADF_SUMM_EOR,
                                                                 _strADF_Accumulator_Tx);
                 CMainForm._oActivityView.ShowArchiveEntry_Invoke(oArchiveEntry);
@@ -154,6 +155,7 @@ namespace N_Thread_EDL
                 _strADF_Accumulator_Tx += oFrame_Tx_FTL.ContentOfFrame;
 
                 CArchiveEntry oArchiveEntry = new CArchiveEntry(DateTime.Now,
+                                                                oFrame_Tx_FTL.ProtocolType,
                                                                 CArchiveEntry.EArchiveType.OUTPUT_ADF_SUMM_EOT,
                                                                 _strADF_Accumulator_Tx);
                 CMainForm._oActivityView.ShowArchiveEntry_Invoke(oArchiveEntry);
