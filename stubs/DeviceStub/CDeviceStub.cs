@@ -157,12 +157,27 @@ namespace N_DeviceStub
             return Latin1.GetString(abyFrame, abyFrame.Length - 4, 4) == Hex4(Crc16(abyFrame, abyFrame.Length - 4));
         }
 
+        static bool _bPrimaryNext = true;
+
+        /// <summary>
+        /// The device's data frames alternate between primary (e, l) and secondary (i, p).
+        /// </summary>
+        static char DataType(char chPrimary, char chSecondary)
+        {
+            lock (_oValues)
+            {
+                bool bPrimary = _bPrimaryNext;
+                _bPrimaryNext = !bPrimary;
+                return bPrimary ? chPrimary : chSecondary;
+            }
+        }
+
         /// <summary>
         /// The device's answer to a complete FTL datagram: a REP line for a read of a held
         /// variable (split into ADF frames where it is long), an ACK for a SET or CLR, a NAK for
-        /// anything else. Data frames answer a primary frame with e/l and a secondary with i/p.
+        /// anything else.
         /// </summary>
-        static List<byte[]> FtlAnswer(string strDatagram, bool bPrimary, bool bEndOfRecord)
+        static List<byte[]> FtlAnswer(string strDatagram, bool bEndOfRecord)
         {
             List<byte[]> oAnswer = new List<byte[]>();
             string strValue;
@@ -178,10 +193,10 @@ namespace N_DeviceStub
                 string strReport = "REP," + strDatagram.Substring(4) + "=" + strValue;
                 while (strReport.Length > MaxAnswerContent)
                 {
-                    oAnswer.Add(FtlFrame(bPrimary ? 'l' : 'p', strReport.Substring(0, MaxAnswerContent)));
+                    oAnswer.Add(FtlFrame(DataType('l', 'p'), strReport.Substring(0, MaxAnswerContent)));
                     strReport = strReport.Substring(MaxAnswerContent);
                 }
-                oAnswer.Add(FtlFrame(bPrimary ? 'e' : 'i', strReport));
+                oAnswer.Add(FtlFrame(DataType('e', 'i'), strReport));
             }
             else oAnswer.Add(FtlFrame('n', "unknown"));
             return oAnswer;
@@ -215,7 +230,7 @@ namespace N_DeviceStub
                     case 'I':
                     case 'R':
                     case 'V':
-                        oPending = new Queue<byte[]>(FtlAnswer(strAdf + strContent, chType == 'E' || chType == 'R', chType == 'R' || chType == 'V'));
+                        oPending = new Queue<byte[]>(FtlAnswer(strAdf + strContent, chType == 'R' || chType == 'V'));
                         strAdf = string.Empty;
                         abyLast = oPending.Dequeue();
                         break;
@@ -338,7 +353,7 @@ namespace N_DeviceStub
                 char chType = (char)abyFrame[1];
                 if (!FtlCrcOk(abyFrame)) oAnswer = new List<byte[]> { FtlFrame('t', "") };
                 else if (chType == 'E' || chType == 'I')
-                    oAnswer = FtlAnswer(Latin1.GetString(abyFrame, 2, abyFrame.Length - 7), chType == 'E', false);
+                    oAnswer = FtlAnswer(Latin1.GetString(abyFrame, 2, abyFrame.Length - 7), false);
                 else oAnswer = new List<byte[]> { FtlFrame('a', "") };
 
                 List<byte> oWrite = new List<byte>();

@@ -138,7 +138,7 @@ namespace N_MessageBox
             this._Cancel.DialogResult = DialogResult.Cancel;
             this._Cancel.Location = new Point(20, 109);
             this._Cancel.Name = "_Cancel";
-            this._Cancel.Size = new Size(90, 23);
+            this._Cancel.Size = new Size(90, 24);
             this._Cancel.TabIndex = 4;
             this._Cancel.Text = "Cancel";
             this._Cancel.UseVisualStyleBackColor = true;
@@ -148,7 +148,7 @@ namespace N_MessageBox
             this._Connect.DialogResult = DialogResult.OK;
             this._Connect.Location = new Point(130, 109);
             this._Connect.Name = "_Connect";
-            this._Connect.Size = new Size(91, 23);
+            this._Connect.Size = new Size(91, 24);
             this._Connect.TabIndex = 5;
             this._Connect.Text = "Connect";
             this._Connect.UseVisualStyleBackColor = true;

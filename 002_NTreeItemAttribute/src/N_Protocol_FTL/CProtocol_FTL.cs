@@ -196,10 +196,12 @@ namespace N_Protocol_FTL
 		/// <summary>
 		/// This sends one frame over a fresh TCP connection, waits for a single read, feeds the
 		/// reply through the receive state machine, then closes the connection. It returns true
-		/// even when the send fails.
+		/// even when the send fails, and false only for a null frame, which Build_FTL_TcpIp
+		/// returns for text it cannot send.
 		/// </summary>
 		public bool WriteTcpIpData(byte[] byMessage)
 		{
+			if(byMessage == null) return false;
 			DisplayTcpIpMessage(byMessage);
 			if(SendToDevice(byMessage)) {
 				StartTimeout(TimeoutParameter_FTL_AT, TimeoutEvent);
@@ -301,11 +303,10 @@ namespace N_Protocol_FTL
 			i++;
 			
 			// The type char for data frames alternates between 'E' and 'I' across calls through
-			// the static strActualFrameType. A "CAN" command sets it to 'C', and after that
-			// neither branch matches, so byte 1 stays 0 until the state is set back to "E" or "I".
+			// the static strActualFrameType. A "CAN" command goes out as 'C' and leaves the
+			// alternation as it was.
 			if(strCommand == "CAN"){
 				abyTcpIpMessage[i] = (byte)67;
-				strActualFrameType = "C";
 			}
 			else if(strActualFrameType == "I"){
 				abyTcpIpMessage[i] = (byte)69;
