@@ -81,7 +81,9 @@ static class TestProgram
 
     public static T Field<T>(object oObject, string strName)
     {
-        return (T)oObject.GetType().GetField(strName, Members).GetValue(oObject);
+        Type oType = oObject.GetType();
+        while (oType.GetField(strName, Members) == null) oType = oType.BaseType;
+        return (T)oType.GetField(strName, Members).GetValue(oObject);
     }
 
     public static object Call(object oObject, string strMethod, params object[] aoArgs)
@@ -97,17 +99,39 @@ static class TestProgram
     /// </summary>
     public static void WhenOpen<T>(Action<T> oAnswer) where T : Form
     {
+        WhenOpen(f => f is T, f => oAnswer((T)f));
+    }
+
+    public static void WhenOpen(Func<Form, bool> bIsDialog, Action<Form> oAnswer)
+    {
         System.Windows.Forms.Timer oTimer = new System.Windows.Forms.Timer();
         oTimer.Interval = 50;
         oTimer.Tick += (s, e) =>
         {
-            T oDialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+            Form oDialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && bIsDialog(f));
             if (oDialog == null) return;
             oTimer.Stop();
             oTimer.Dispose();
             oAnswer(oDialog);
         };
         oTimer.Start();
+    }
+
+    /// <summary>
+    /// Answers the next file dialog: types the file name and confirms, or cancels for null.
+    /// </summary>
+    public static void WhenFileDialogOpen(string strFile)
+    {
+        WhenOpen(f => f.GetType().Name == "DialogForm", oForm =>
+        {
+            object oDialog = Field<object>(oForm, "owner");
+            if (strFile == null) Field<Button>(oDialog, "cancelButton").PerformClick();
+            else
+            {
+                Field<ComboBox>(oDialog, "fileNameComboBox").Text = strFile;
+                Field<Button>(oDialog, "openSaveButton").PerformClick();
+            }
+        });
     }
 
     /// <summary>
@@ -178,6 +202,15 @@ static class User
             Thread oThread = TestProgram.Field<Thread>(oForm, "_oSendThread");
             return oSend.Enabled && !CProtocol.TransactionRunning && (oThread == null || !oThread.IsAlive);
         }, iTimeoutMs);
+    }
+
+    /// <summary>
+    /// Clicks the entry of the activity list's context menu that carries the label.
+    /// </summary>
+    public static void Menu(CMainForm oForm, string strLabel)
+    {
+        ContextMenuStrip oMenu = TestProgram.Field<ContextMenuStrip>(oForm, "_ActivityListViewContext");
+        oMenu.Items.Cast<ToolStripItem>().First(i => i.Text == strLabel).PerformClick();
     }
 
     public static bool Logged(string strText)

@@ -228,7 +228,10 @@ namespace N_BrileVia
         {
             StringFormat oStringFormat      = new StringFormat();
             Graphics     oPrintArea         = oPageContext.Graphics;
-            Rectangle    oPageBounds        = oPageContext.PageBounds;
+            // The page is laid out in points: Mono places printed text in points whatever the
+            // page unit is. PageBounds comes in hundredths of an inch, 72 points to the inch.
+            oPrintArea.PageUnit             = GraphicsUnit.Point;
+            Rectangle    oPageBounds        = Rectangle.Round(new RectangleF(0, 0, oPageContext.PageBounds.Width * 0.72F, oPageContext.PageBounds.Height * 0.72F));
             Font         oStringFont        = new Font("Arial", 10); 
             String[]     astrSeperatedLine;
             string       strPageCount;
@@ -236,12 +239,13 @@ namespace N_BrileVia
             Brush        oGrayBrush         = Brushes.Gray;
 			Brush        oBlackBrush        = Brushes.Black;
             
-            // Lines that fit below the page top, with 77 units kept free for the page counter.
-            // Example: height 1100 and a font height of 16 give floor(1023 / 16) = 63 lines.
+            // Lines that fit below the page top, with 77 points kept free for the page counter.
+            // Example: height 841 and a font height of 12 give floor(764 / 12) = 63 lines.
             int          iLinesPerPage      = (int)(Math.Floor((oPageBounds.Height - 77) / oStringFont.GetHeight(oPrintArea)));
-            // Total page count for the "n / m" footer, rounded up. Example: 130 lines at 63 per
-            // page give 3 pages.
-            int          iPageCount         = (int)(Math.Ceiling((double)_astrDocumentLines.Length / (double)iLinesPerPage));
+            // Total page count for the "n / m" footer, rounded up. A page holds its lines less the
+            // header row and the blank row. Example: 62 lines at 63 per page (61 data rows) give
+            // 2 pages.
+            int          iPageCount         = (int)(Math.Ceiling((double)_astrDocumentLines.Length / (double)(iLinesPerPage - 2)));
 
             float fLeftMargin = 20;
             float fTopMargin  = 20;
