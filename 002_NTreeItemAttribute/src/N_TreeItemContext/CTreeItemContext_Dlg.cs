@@ -93,6 +93,16 @@ namespace N_TreeItemContext
             // Erforderlich für die Windows Form-Designerunterstützung
             //
             InitializeComponent();
+
+            // Mono stops drawing a button once its Region is set, so there the buttons keep their
+            // plain shape.
+            if (Type.GetType("Mono.Runtime") != null)
+            {
+                _Button_Info.Paint  -= _Button_Info_Paint;
+                _Button_Read.Paint  -= _Button_Read_Paint;
+                _Button_Write.Paint -= _Button_Write_Paint;
+                _Button_Clear.Paint -= _Button_Clear_Paint;
+            }
         }
 
         public CTreeItemList DlgTreeItemList
@@ -876,7 +886,7 @@ namespace N_TreeItemContext
             this._Button_GetSystem_411_DateTime.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(0)))), ((int)(((byte)(192)))));
             this._Button_GetSystem_411_DateTime.Location = new System.Drawing.Point(217, 29);
             this._Button_GetSystem_411_DateTime.Name = "_Button_GetSystem_411_DateTime";
-            this._Button_GetSystem_411_DateTime.Size = new System.Drawing.Size(137, 27);
+            this._Button_GetSystem_411_DateTime.Size = new System.Drawing.Size(137, 30);
             this._Button_GetSystem_411_DateTime.TabIndex = 11;
             this._Button_GetSystem_411_DateTime.Text = "..";
             this._Button_GetSystem_411_DateTime.UseVisualStyleBackColor = false;
@@ -1194,7 +1204,7 @@ namespace N_TreeItemContext
             this._Button_GetSystem_FTL_DateTime.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(0)))), ((int)(((byte)(192)))));
             this._Button_GetSystem_FTL_DateTime.Location = new System.Drawing.Point(217, 30);
             this._Button_GetSystem_FTL_DateTime.Name = "_Button_GetSystem_FTL_DateTime";
-            this._Button_GetSystem_FTL_DateTime.Size = new System.Drawing.Size(137, 27);
+            this._Button_GetSystem_FTL_DateTime.Size = new System.Drawing.Size(137, 30);
             this._Button_GetSystem_FTL_DateTime.TabIndex = 11;
             this._Button_GetSystem_FTL_DateTime.Text = "..";
             this._Button_GetSystem_FTL_DateTime.UseVisualStyleBackColor = false;
@@ -1244,7 +1254,7 @@ namespace N_TreeItemContext
             this._Button_GetSystemFAS_DateOrTime.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(0)))), ((int)(((byte)(192)))));
             this._Button_GetSystemFAS_DateOrTime.Location = new System.Drawing.Point(217, 29);
             this._Button_GetSystemFAS_DateOrTime.Name = "_Button_GetSystemFAS_DateOrTime";
-            this._Button_GetSystemFAS_DateOrTime.Size = new System.Drawing.Size(137, 27);
+            this._Button_GetSystemFAS_DateOrTime.Size = new System.Drawing.Size(137, 30);
             this._Button_GetSystemFAS_DateOrTime.TabIndex = 11;
             this._Button_GetSystemFAS_DateOrTime.Text = "..";
             this._Button_GetSystemFAS_DateOrTime.UseVisualStyleBackColor = false;
