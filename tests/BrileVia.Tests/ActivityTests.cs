@@ -121,12 +121,9 @@ public class ActivityTests
         File.WriteAllText(strJob, "; ENQ,FTL,SYSTEM,ErrCount\n! ENQ,FTL,SYSTEM,DateTime\n;;Batch begins\nENQ,FTL,SYSTEM,FTL_Vers\n#SET,FTL,FS,CWD=/batch\nENQ,FTL,FS,CWD\n");
         using (SerialLine oLine = new SerialLine("FTL"))
         {
-            CMainForm oForm = Start();
+            CMainForm oForm = User.StartConnectedFtl();
             try
             {
-                User.ChooseDevice(oForm, 1);
-                User.ClickComPort(oForm);
-                Assert.True(User.WaitReady(oForm));
                 int iSent = oLine.StubLog.Count;
 
                 WhenFileDialogOpen(null);

@@ -16,15 +16,6 @@ public class SerialTests
 {
     const int EMIS2_FTL = 1;
 
-    static CMainForm ConnectFtl()
-    {
-        CMainForm oForm = Start();
-        User.ChooseDevice(oForm, EMIS2_FTL);
-        User.ClickComPort(oForm);
-        Assert.True(User.WaitReady(oForm));
-        return oForm;
-    }
-
     [Fact]
     public void J3_ConnectOpensCom1SendsTheFtlInitAndDisconnectCloses()
     {
@@ -76,7 +67,7 @@ public class SerialTests
     {
         using (SerialLine oLine = new SerialLine("FTL"))
         {
-            CMainForm oForm = ConnectFtl();
+            CMainForm oForm = User.StartConnectedFtl();
             try
             {
                 int iEntries = CArchive.Archive.Count;
@@ -112,7 +103,7 @@ public class SerialTests
     {
         using (SerialLine oLine = new SerialLine("FTL"))
         {
-            CMainForm oForm = ConnectFtl();
+            CMainForm oForm = User.StartConnectedFtl();
             try
             {
                 // Records, for each frame the program receives, whether the transaction still runs
@@ -142,7 +133,7 @@ public class SerialTests
     {
         using (SerialLine oLine = new SerialLine("FTL"))
         {
-            CMainForm oForm = ConnectFtl();
+            CMainForm oForm = User.StartConnectedFtl();
             try
             {
                 oLine.StopStub();
@@ -195,7 +186,7 @@ public class SerialTests
     {
         using (new SerialLine("FTL"))
         {
-            CMainForm oForm = ConnectFtl();
+            CMainForm oForm = User.StartConnectedFtl();
             try
             {
                 User.MouseDownOnTree(oForm, "FTL,SYSTEM,DateTime", MouseButtons.Left);
@@ -216,7 +207,7 @@ public class SerialTests
     {
         using (new SerialLine("FTL"))
         {
-            CMainForm oForm = ConnectFtl();
+            CMainForm oForm = User.StartConnectedFtl();
             try
             {
                 Button oDelete = Field<Button>(oForm, "_Button_DeleteAllValues");
@@ -300,7 +291,7 @@ public class SerialTests
     {
         using (SerialLine oLine = new SerialLine("FTL"))
         {
-            CMainForm oForm = ConnectFtl();
+            CMainForm oForm = User.StartConnectedFtl();
             try
             {
                 oLine.StopStub();

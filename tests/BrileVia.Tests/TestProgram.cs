@@ -161,6 +161,18 @@ static class TestProgram
 /// </summary>
 static class User
 {
+    /// <summary>
+    /// Starts the program, chooses EMIS2-FTL and connects COM1; the init datagram is answered.
+    /// </summary>
+    public static CMainForm StartConnectedFtl()
+    {
+        CMainForm oForm = TestProgram.Start();
+        ChooseDevice(oForm, 1);
+        ClickComPort(oForm);
+        if (!WaitReady(oForm)) throw new TimeoutException("COM1 init");
+        return oForm;
+    }
+
     public static void ChooseDevice(CMainForm oForm, int iDeviceType)
     {
         TestProgram.Field<ComboBox>(oForm, "_DeviceType").SelectedIndex = iDeviceType;

@@ -27,12 +27,9 @@ public class TreeItemDialogTests
     {
         using (SerialLine oLine = new SerialLine("FTL"))
         {
-            CMainForm oForm = Start();
+            CMainForm oForm = User.StartConnectedFtl();
             try
             {
-                User.ChooseDevice(oForm, 1);
-                User.ClickComPort(oForm);
-                Assert.True(User.WaitReady(oForm));
 
                 string strAccess = null;
                 Details(oForm, "FTL,FS,CWD", d =>
