@@ -174,8 +174,8 @@ namespace N_DeviceStub
 
         /// <summary>
         /// The device's answer to a complete FTL datagram: a REP line for a read of a held
-        /// variable (split into ADF frames where it is long), an ACK for a SET or CLR, a NAK for
-        /// anything else.
+        /// variable (split into ADF frames where it is long), an ACK for a SET, a CLR or any
+        /// datagram that ends in an EOR frame (more datagrams follow), a NAK for anything else.
         /// </summary>
         static List<byte[]> FtlAnswer(string strDatagram, bool bEndOfRecord)
         {
@@ -238,6 +238,7 @@ namespace N_DeviceStub
                         abyLast = oPending.Count > 0 ? oPending.Dequeue() : FtlFrame('a', "");
                         break;
                     case 'T':
+                        // The program saw a bad CRC: the last frame goes again.
                         break;
                     default:
                         abyLast = FtlFrame('a', "");
