@@ -30,8 +30,7 @@ sealed class SerialLine : IDisposable
 
     void StartStub(string strProtocol)
     {
-        string strStub = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DeviceStub.exe");
-        _oStub = Run("mono", "\"" + strStub + "\" serial " + _strDeviceEnd + " " + strProtocol);
+        _oStub = Run("mono", "\"" + StubExe + "\" serial " + _strDeviceEnd + " " + strProtocol);
         _oStub.OutputDataReceived += (s, e) => { if (e.Data != null) lock (StubLog) StubLog.Add(e.Data); };
         _oStub.BeginOutputReadLine();
     }
@@ -59,7 +58,9 @@ sealed class SerialLine : IDisposable
         lock (StubLog) return StubLog.Exists(l => l.Length > 8 && l.StartsWith("RX <02>") && strTypes.IndexOf(l[7]) >= 0 && l.Substring(8).StartsWith(strContent));
     }
 
-    static Process Run(string strFile, string strArgs)
+    public static string StubExe { get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DeviceStub.exe"); } }
+
+    public static Process Run(string strFile, string strArgs)
     {
         ProcessStartInfo oStart = new ProcessStartInfo(strFile, strArgs);
         oStart.UseShellExecute = false;

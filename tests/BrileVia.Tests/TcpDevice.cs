@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -17,10 +16,7 @@ sealed class TcpDevice : IDisposable
 
     public TcpDevice()
     {
-        ProcessStartInfo oStart = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DeviceStub.exe") + "\" tcp " + Port);
-        oStart.UseShellExecute = false;
-        oStart.RedirectStandardOutput = true;
-        _oStub = Process.Start(oStart);
+        _oStub = SerialLine.Run("mono", "\"" + SerialLine.StubExe + "\" tcp " + Port);
         _oStub.OutputDataReceived += (s, e) => { if (e.Data != null) lock (_oLog) _oLog.Add(e.Data); };
         _oStub.BeginOutputReadLine();
         for (int i = 0; i < 100 && !Saw("listening"); i++) Thread.Sleep(50);
