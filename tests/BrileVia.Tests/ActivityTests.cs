@@ -64,28 +64,42 @@ public class ActivityTests
     }
 
     /// <summary>
-    /// One entry more than a page holds needs a second page, and every page is footed with its
-    /// number and the page count.
+    /// Prints the activity list to the default printer (cups-pdf) and gives the PDF's pages as text.
     /// </summary>
-    [Fact]
-    public void J8_PrintGivesAPdfWithHeaderEntriesAndPageFootersOnEveryPage()
+    static string[] PrintedPages(CMainForm oForm)
     {
         string strPdfFolder = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF");
         Directory.CreateDirectory(strPdfFolder);
         string[] astrBefore = Directory.GetFiles(strPdfFolder);
+        User.Menu(oForm, "Print");
+
+        string strPdf = null;
+        Assert.True(Pump(() => (strPdf = Directory.GetFiles(strPdfFolder, "*.pdf").Except(astrBefore).FirstOrDefault()) != null, 20000));
+        Pump(() => false, 1000);
+        Process oText = Process.Start(new ProcessStartInfo("pdftotext", "-layout \"" + strPdf + "\" -") { UseShellExecute = false, RedirectStandardOutput = true });
+        string[] astrPages = oText.StandardOutput.ReadToEnd().Split(new[] { '\f' }, StringSplitOptions.RemoveEmptyEntries).Where(p => p.Trim().Length > 0).ToArray();
+        File.Delete(strPdf);
+        return astrPages;
+    }
+
+    /// <summary>
+    /// An empty log prints one page, footed "Page 1 / 1". One entry more than a page holds needs
+    /// a second page, and every page is footed with its number and the page count.
+    /// </summary>
+    [Fact]
+    public void J8_PrintGivesAPdfWithHeaderEntriesAndPageFootersOnEveryPage()
+    {
         CMainForm oForm = Start();
         try
         {
+            User.Menu(oForm, "Clear view");
+            string[] astrPages = PrintedPages(oForm);
+            Assert.Single(astrPages);
+            Assert.Contains("BrileVia (" + oForm.Text + ") Protocol data", astrPages[0]);
+            Assert.Contains("Page 1 / 1", astrPages[0]);
+
             LogErrors(oForm, 62);
-            User.Menu(oForm, "Print");
-
-            string strPdf = null;
-            Assert.True(Pump(() => (strPdf = Directory.GetFiles(strPdfFolder, "*.pdf").Except(astrBefore).FirstOrDefault()) != null, 20000));
-            Pump(() => false, 1000);
-            Process oText = Process.Start(new ProcessStartInfo("pdftotext", "-layout \"" + strPdf + "\" -") { UseShellExecute = false, RedirectStandardOutput = true });
-            string[] astrPages = oText.StandardOutput.ReadToEnd().Split(new[] { '\f' }, StringSplitOptions.RemoveEmptyEntries).Where(p => p.Trim().Length > 0).ToArray();
-            File.Delete(strPdf);
-
+            astrPages = PrintedPages(oForm);
             Assert.True(astrPages.Length >= 2);
             for (int i = 0; i < astrPages.Length; i++)
             {

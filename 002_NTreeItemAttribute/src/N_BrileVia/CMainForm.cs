@@ -244,8 +244,8 @@ namespace N_BrileVia
             int          iLinesPerPage      = (int)(Math.Floor((oPageBounds.Height - 77) / oStringFont.GetHeight(oPrintArea)));
             // Total page count for the "n / m" footer, rounded up. A page holds its lines less the
             // header row and the blank row. Example: 62 lines at 63 per page (61 data rows) give
-            // 2 pages.
-            int          iPageCount         = (int)(Math.Ceiling((double)_astrDocumentLines.Length / (double)(iLinesPerPage - 2)));
+            // 2 pages. An empty log still prints its one page.
+            int          iPageCount         = Math.Max(1, (int)(Math.Ceiling((double)_astrDocumentLines.Length / (double)(iLinesPerPage - 2))));
 
             float fLeftMargin = 20;
             float fTopMargin  = 20;
