@@ -32,8 +32,8 @@ namespace N_MultipleCultureSelect {
             set {
                 _ListView.SmallImageList = value;
 
-                // Reads back through the list view, so assigning null throws here rather than
-                // clearing the list.
+                // Null only clears the list; the sizes stay as they are.
+                if (value == null) return;
                 int iRows = _ListView.SmallImageList.Images.Count;
                 // Only five rows are shown at most; with more entries a vertical scrollbar
                 // appears, so the last column is narrowed from 150 to 135 to leave room for it.
@@ -71,6 +71,8 @@ namespace N_MultipleCultureSelect {
             if (_ListView.SmallImageList == null)
                 return;
 
+            // Each call shows the image list anew, so the rows of an earlier call are dropped.
+            _oImageDataList.Clear();
             for (int i = 0; i < _ListView.SmallImageList.Images.Count; i++) {
                 string strKey = _ListView.SmallImageList.Images.Keys[i];
                 // An image key "de,DE" gives language "de" and country "DE"; a key with no comma
@@ -90,8 +92,6 @@ namespace N_MultipleCultureSelect {
                         oImageData = new CImageData(i);
                     }
                 }
-                // The list is never cleared, so each further call appends all images again and the
-                // rows are added a second time.
                 _oImageDataList.Add(oImageData);
             }
             // Sorts by language only; entries with the same language keep no fixed order among
@@ -102,11 +102,13 @@ namespace N_MultipleCultureSelect {
             // Rows may only be added on the thread that owns the list view; from another thread
             // each row is marshalled with a blocking Invoke.
             if (_ListView.InvokeRequired) {
+                _ListView.Invoke(new MethodInvoker(_ListView.Items.Clear));
                 for (int i = 0; i < _oImageDataList.Count; i++) {
                     _ListView.Invoke(new AddImageLine_Delegate(this.AddLine), _oImageDataList[i]);
                 }
             }
             else {
+                _ListView.Items.Clear();
                 for (int i = 0; i < _oImageDataList.Count; i++) {
                     AddLine(_oImageDataList[i]);
                 }

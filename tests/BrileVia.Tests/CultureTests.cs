@@ -58,6 +58,31 @@ public class CultureTests
     }
 
     [Fact]
+    public void CultureListShownAgainHoldsEachCultureOnce()
+    {
+        CMainForm oForm = Start();
+        try
+        {
+            int[] aiRows = null;
+            WhenOpen<CMultiCultureForm>(oDialog =>
+            {
+                MultipleCultureSelect oSelect = Field<MultipleCultureSelect>(oDialog, "_MCultureSelect");
+                ListView oList = Field<ListView>(oSelect, "_ListView");
+                int iRows = oList.Items.Count;
+                oSelect.ShowList();
+                aiRows = new[] { iRows, oList.Items.Count };
+                Field<Button>(oSelect, "_Cancel_Button").PerformClick();
+            });
+            MultipleCulturePanel oPanel = Field<MultipleCulturePanel>(oForm, "_FlagPanel");
+            Call(oPanel, "MultipleCulturePanel_Click", oPanel, EventArgs.Empty);
+
+            Assert.True(aiRows[0] > 0);
+            Assert.Equal(aiRows[0], aiRows[1]);
+        }
+        finally { Stop(oForm); }
+    }
+
+    [Fact]
     public void J12_CultureWithoutResourcesLeavesTheLanguage()
     {
         CMainForm oForm = Start();
