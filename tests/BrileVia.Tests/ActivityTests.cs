@@ -132,7 +132,7 @@ public class ActivityTests
     public void J10_BatchFileRunsItsDatagramsInOrderAgainstTheStandIn()
     {
         string strJob = TempFile(".job");
-        File.WriteAllText(strJob, "; ENQ,FTL,SYSTEM,ErrCount\n! ENQ,FTL,SYSTEM,DateTime\n;;Batch begins\nENQ,FTL,SYSTEM,FTL_Vers\n#SET,FTL,FS,CWD=/batch\nENQ,FTL,FS,CWD\n");
+        File.WriteAllText(strJob, "; ENQ,FTL,SYSTEM,ErrCount\n! ENQ,FTL,SYSTEM,DateTime\n;;Batch begins\nENQ,FTL,SYSTEM,FTL_Vers\n#SET,FTL,FS,CWD=/batch\tjob\nENQ,FTL,FS,CWD\n");
         using (SerialLine oLine = new SerialLine("FTL"))
         {
             CMainForm oForm = User.StartConnectedFtl();
@@ -154,9 +154,9 @@ public class ActivityTests
                 string[] astrReceived = oLine.StubLog.Skip(iSent).Where(l => l.StartsWith("RX <02>") && l.Contains(",")).Select(l => l.Substring(7)).ToArray();
                 Assert.Equal(3, astrReceived.Length);
                 Assert.Matches("^[EI]ENQ,FTL,SYSTEM,FTL_Vers<03>", astrReceived[0]);
-                Assert.Matches("^[RV]SET,FTL,FS,CWD=/batch<03>", astrReceived[1]);
+                Assert.Matches("^[RV]SET,FTL,FS,CWD=/batch job<03>", astrReceived[1]);
                 Assert.Matches("^[EI]ENQ,FTL,FS,CWD<03>", astrReceived[2]);
-                Assert.Equal("/batch", User.Variable(oForm, "FTL,FS,CWD").Value);
+                Assert.Equal("/batch job", User.Variable(oForm, "FTL,FS,CWD").Value);
             }
             finally
             {

@@ -54,6 +54,11 @@ public class SerialTests
         {
             User.ClickComPort(oForm);
             Assert.True(User.Logged("COM1 interface OPEN-Error"));
+
+            // Filled again once the port is gone, the list holds only its placeholder.
+            File.Delete(SerialLine.ComLink);
+            object oPortList = Field<object>(Field<N_ComPortSelect.ComPortSelect>(oForm, "_ComPortSelect"), "_oComPortComboBox");
+            Assert.Equal(-1, Call(oPortList, "InitialComPortComboBox", 0));
         }
         finally
         {
@@ -172,6 +177,12 @@ public class SerialTests
                 Assert.Equal(CTreeItemVariable.EValueStatus.VALUE_BY_SET, User.Variable(oForm, "ADMIN,CLOCK,Date").ValueStatus);
                 Assert.Equal("20261213", User.Variable(oForm, "ADMIN,CLOCK,Date").Value);
 
+                // ADMIN holds no variable of its own; DEVICE's Type is not ADMIN's.
+                User.Type(oForm, "SET,ADMIN,Type=X");
+                User.Enter(oForm);
+                Assert.True(User.WaitReady(oForm));
+                Assert.Equal("EMIS2", User.Variable(oForm, "DEVICE,Type").Value);
+
                 User.Type(oForm, "REQUEST,DEVICE,Nothing");
                 User.Enter(oForm);
                 Assert.True(User.WaitReady(oForm));
@@ -226,8 +237,12 @@ public class SerialTests
 
     static readonly byte[] PingReport = System.Text.Encoding.ASCII.GetBytes("\u0002REPORT,ADMIN,PROTOCOL,Ping=Pong\u0003" + "4F");
 
+    /// <summary>
+    /// SYN, and WAIT ON / WAIT OFF, hold the answer past the FAS timeout; a CAN from the device
+    /// ends the next transaction at once.
+    /// </summary>
     [Fact]
-    public void FasSynFromTheDeviceKeepsItsAnswerAlive()
+    public void FasSynOrWaitFromTheDeviceKeepsItsAnswerAliveAndCanEndsATransaction()
     {
         using (SerialLine oLine = new SerialLine())
         {
@@ -239,22 +254,67 @@ public class SerialTests
                     oLine.ReadUntil(0x03, 2);
                     Thread.Sleep(2000);
                     oLine.Write(0x16);
+                    Thread.Sleep(1000);
+                    oLine.Write(0x13);
+                    Thread.Sleep(2000);
+                    oLine.Write(0x14);
                     Thread.Sleep(2000);
                     oLine.Write(0x06);
                     oLine.Write(PingReport);
+                    oLine.ReadUntil(0x06);
                 });
                 User.ClickComPort(oForm);
                 oDevice.Start();
 
-                Assert.True(Pump(() => !oDevice.IsAlive, 8000));
+                Assert.True(Pump(() => !oDevice.IsAlive, 10000));
                 Assert.True(User.WaitReady(oForm));
                 Assert.Equal("Pong", User.Variable(oForm, "ADMIN,PROTOCOL,Ping").Value);
+
+                oDevice = new Thread(() =>
+                {
+                    oLine.ReadUntil(0x03, 2);
+                    Thread.Sleep(100);
+                    oLine.Write(0x18);
+                });
+                oDevice.Start();
+                User.Type(oForm, "REQUEST,DEVICE,Type");
+                User.Enter(oForm);
+                Assert.True(User.WaitReady(oForm, 2500));
                 Assert.DoesNotContain(CArchive.Archive, e => e.ArchiveType == CArchiveEntry.EArchiveType.TIMEOUT);
             }
             finally { Stop(oForm); }
         }
     }
 
+    [Fact]
+    public void FtlFrameWithAWrongCrcIsLoggedWithItsCharacters()
+    {
+        using (SerialLine oLine = new SerialLine())
+        {
+            CMainForm oForm = Start();
+            try
+            {
+                Thread oDevice = new Thread(() =>
+                {
+                    oLine.ReadUntil(0x03, 4);
+                    oLine.Write(System.Text.Encoding.GetEncoding("ISO-8859-1").GetBytes("\u0002eREP,FTL,SYSTEM,FTL_Vers=25°\u00030000"));
+                });
+                User.ChooseDevice(oForm, EMIS2_FTL);
+                User.ClickComPort(oForm);
+                oDevice.Start();
+
+                Assert.True(Pump(() => CArchive.Archive.ToArray().Any(e => e.ArchiveType == CArchiveEntry.EArchiveType.ERROR), 3000));
+                Assert.Contains(CArchive.Archive, e => e.ArchiveType == CArchiveEntry.EArchiveType.ERROR && e.ToString().Contains("FTL_Vers=25°<ETX>0000"));
+                // Disconnecting stops the wait for the frame asked for again.
+                User.ClickComPort(oForm);
+            }
+            finally { Stop(oForm); }
+        }
+    }
+
+    /// <summary>
+    /// The line sent again after the NAK ends the transaction.
+    /// </summary>
     [Fact]
     public void FasLineWithAWrongChecksumIsAnsweredWithAShownNak()
     {
@@ -272,6 +332,8 @@ public class SerialTests
                     abyWrong[abyWrong.Length - 1] = (byte)'0';
                     oLine.Write(abyWrong);
                     oAnswer = oLine.ReadUntil(0x15);
+                    oLine.Write(PingReport);
+                    oLine.ReadUntil(0x06);
                 });
                 User.ClickComPort(oForm);
                 oDevice.Start();
@@ -281,6 +343,8 @@ public class SerialTests
                 ListView oView = Field<ListView>(oForm, "_ActivityListView");
                 Assert.True(Pump(() => oView.Items.Cast<ListViewItem>().Any(i => i.SubItems.Count > 3 && i.SubItems[3].Text == "<<NAK>"), 2000));
                 Assert.Contains(CArchive.Archive, e => e.ArchiveType == CArchiveEntry.EArchiveType.OUTPUT_NAK && e.ToString() == "<<NAK>");
+                Assert.True(User.WaitReady(oForm));
+                Assert.Equal("Pong", User.Variable(oForm, "ADMIN,PROTOCOL,Ping").Value);
             }
             finally { Stop(oForm); }
         }

@@ -48,6 +48,9 @@ public class TcpTests
                 User.MouseDownOnTree(oForm, "FTL,FS,CWD", MouseButtons.Left, true);
                 Application.DoEvents();
                 Assert.Equal("/tcp", User.Variable(oForm, "FTL,FS,CWD").Value);
+                // The read and its ACK each close their own connection.
+                Assert.DoesNotContain(System.Net.NetworkInformation.IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpConnections(),
+                                      c => c.RemoteEndPoint.Port == oDevice.Port && c.State == System.Net.NetworkInformation.TcpState.CloseWait);
 
                 User.Type(oForm, "CAN");
                 User.Transmit(oForm);

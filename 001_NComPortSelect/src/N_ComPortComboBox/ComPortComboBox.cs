@@ -45,6 +45,9 @@ namespace N_ComPortComboBox
         #region ===== methods
         internal int InitialComPortComboBox(int iPreferedComPortNo)
         {
+            // The list is invalid until it is filled again, so a refill that finds no ports leaves
+            // the placeholder uncast.
+            ComboBoxDataValid = false;
             _oComboBox.Items.Clear();
             string[] cstrRsComPortNames = SerialPort.GetPortNames();
             // On Linux the names are /dev/tty* paths, while a port "COMn" is opened relative to the

@@ -212,7 +212,8 @@ namespace N_ComPortSelect
 
         /// <summary>
         /// With a port open, CLOSE is always raised first. If the same port is selected this is a
-        /// plain disconnect; otherwise OPEN for the new port follows, so one click switches ports.
+        /// plain disconnect; otherwise OPEN for the new port follows once the close succeeded, so
+        /// one click switches ports.
         /// </summary>
         private void ComPortSelectButton_Click(object sender, EventArgs e)
         {
@@ -221,10 +222,11 @@ namespace N_ComPortSelect
             {
                 int iOldComPortNo = _iActiveComPortNo;
                 // Captured before CLOSE is raised because the host may report the result inside
-                // its handler, and a successful close resets _iActiveComPortNo to 0.
+                // its handler, and a successful close resets _iActiveComPortNo to 0. A failed close
+                // keeps the old port active, and no OPEN follows.
                 OnComPortActivity(new CComPortSelectActivity(
                     _iActiveComPortNo, CComPortSelectActivity.EActivity.CLOSE));
-                if (iOldComPortNo == iNewComPortNo)
+                if (iOldComPortNo == iNewComPortNo || AnyComPortActive)
                     return;
             }
             OnComPortActivity(new CComPortSelectActivity(

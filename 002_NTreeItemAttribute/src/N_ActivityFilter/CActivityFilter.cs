@@ -47,6 +47,8 @@ namespace N_ActivityFilter
                 oActivityFilterDlg = new CActivityFilter_Dlg (ArchiveEntryFilter);
 
                 oActivityFilterDlg.Text = N_MultiCulture.CMultiCulture.GetResourceString("_Protocol_Filter");
+                // The modal dialog is disposed once it has been read.
+                using (oActivityFilterDlg)
                 if (oActivityFilterDlg.ShowDialog() == DialogResult.OK) { 
                 eReturnArchiveEntryFilter = oActivityFilterDlg.NewActivityFilter;
                 // Returns true only when OK was pressed and the selection actually differs, so

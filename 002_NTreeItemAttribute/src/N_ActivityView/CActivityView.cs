@@ -90,6 +90,7 @@ namespace N_ActivityView {
         case EArchiveType.OUTPUT_EOT_P         :
         case EArchiveType.OUTPUT_EOT_S         : return EAVIconIndex.IMAGE_OUTPUT_YELLOW_EOT;
         case EArchiveType.OUTPUT_ACK           : return EAVIconIndex.IMAGE_OUTPUT_YELLOW_ACK;
+        case EArchiveType.OUTPUT_CAN           : return EAVIconIndex.IMAGE_OUTPUT_YELLOW_CAN;
         case EArchiveType.OUTPUT_TEF           : return EAVIconIndex.IMAGE_OUTPUT_YELLOW_TEF;
         case EArchiveType.OUTPUT_NAK           : return EAVIconIndex.IMAGE_OUTPUT_YELLOW_NAK;
 

@@ -164,10 +164,15 @@ namespace N_BatchJob
                     }
                     else eDatagramType = CDatagram.EDatagramType.LAST_EXECUTABLE ;
 
-                    // Executable jobs end at any control character, while the comment branches
-                    // stop only at CR or LF. A tab therefore ends a job early.
-                    while ((iInd < iLength) && (! (strRemainBatch[iInd] < 32)))     
+                    // Like the ";;" branch, a job ends only at CR or LF; other control characters
+                    // inside it become spaces, so a tab does not split the job.
+                    while ((iInd < iLength) && (CGenerics.IsNotCRorLF(strRemainBatch[iInd])))
                     {
+                        if (strRemainBatch[iInd] < 32)
+                        {
+                            strRemainBatch = strRemainBatch.Remove(iInd, 1);
+                            strRemainBatch = strRemainBatch.Insert(iInd, " ");
+                        }
                         iInd++;
                     }
 

@@ -128,7 +128,7 @@ namespace N_BrileVia
 		/// These indices must follow the order of the items added to _ActivityListViewContext in
 		/// InitializeComponent, separators included (13 entries).
 		/// </summary>
-		private enum ELogListContextItemsIdx { STORE = 0, STORE_AT, PRINT, Separator_1, CLEAR_TELEGRAMS, LOAD_BATCH_JOB, Separator_2, TELEGRAM_FILTER, Separator_3, REPORT_COUNTER_TOGGLE, CLEAR_REPORT_COUNTER, Separator_5, SPECIAL_ACKS };
+		private enum ELogListContextItemsIdx { STORE = 0, STORE_AT, PRINT, Separator_1, CLEAR_TELEGRAMS, LOAD_BATCH_JOB, Separator_2, TELEGRAM_FILTER, Separator_3, CLEAR_REPORT_COUNTER, REPORT_COUNTER_TOGGLE, Separator_5, SPECIAL_ACKS };
 		
 		private string _strADF_Summary_Rx = string.Empty;
 		private string _strVersion;
@@ -214,9 +214,9 @@ namespace N_BrileVia
             {
                 oPrintDocument.Print();
             }
-            catch
+            catch (Exception oException)
             {
-                // do nothing!
+                MessageBox.Show(oException.Message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -291,7 +291,10 @@ namespace N_BrileVia
             // If more lines exist, print another page.
             if (_iDocumentLineIndex < _astrDocumentLines.Length) oPageContext.HasMorePages = true;
             else oPageContext.HasMorePages = false;
-            
+
+            oStringFont.Dispose();
+            oStringFormat.Dispose();
+
         }	// end of 'PrintPage'
 
     #endregion Print
@@ -462,7 +465,8 @@ namespace N_BrileVia
                     	Debug.Write("\n<NAK>> FrameSuccessionReady\n");
 						N_Protocol.CProtocol.FrameSuccessionRunning = false;
                     }
-                    else
+                    // A WAIT ON or WAIT OFF keeps the succession running.
+                    else if (!oFrame_Rx_FAS.IsSYNFrame)
                     {
 						Debug.Write("\n<unknown>> FrameSuccessionReady\n");
 						N_Protocol.CProtocol.FrameSuccessionRunning = false;
@@ -2136,7 +2140,7 @@ namespace N_BrileVia
         		_ComPortSelect.Enabled    = true;
         		_Group_DeviceType.Enabled = true;
         		
-				_Button_ActivateTCPIP.Text      = @"Aktivieren";
+				_Button_ActivateTCPIP.Text      = CMultiCulture.GetResourceString("_Activate");
            		_Button_ActivateTCPIP.BackColor = SystemColors.ButtonFace;
 
            		_bTcpIpActive = false;

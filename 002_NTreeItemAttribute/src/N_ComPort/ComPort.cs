@@ -76,8 +76,8 @@ namespace N_ComPort
                 return false;
             }
 
-            // The handler is added on every call, so calling Open again on the same object repeats
-            // each ReadData event.
+            // Removed first, so calling Open again on the same object keeps a single handler.
+            DataReceived -= new SerialDataReceivedEventHandler(Read);
             DataReceived += new SerialDataReceivedEventHandler(Read);
 
             try

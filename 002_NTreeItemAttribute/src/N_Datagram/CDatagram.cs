@@ -329,9 +329,9 @@ namespace N_Datagram
       this._strDatagram = strDatagram;
       this._eOpCode = CDatagram.GetOpCode(this.DatagramStr);
 
-      // A response type is derived only when FAS is passed explicitly. Any other argument leaves
-      // it unknown.
-      if (eProtocolType == N_Protocol.CProtocol.EProtocolType.FAS)
+      // A response type is derived for a FAS datagram, also when FAS comes from the global
+      // selection. Any other protocol leaves it unknown.
+      if (this.DatagramProtocolType_FAS)
       {
         this._eDatagramResponseType_FAS = this.ResponseType();
       }

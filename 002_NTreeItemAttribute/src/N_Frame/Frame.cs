@@ -512,8 +512,8 @@ namespace N_Frame
                 return;
             }
 
-            // 2. Frame[0] = STX
-            if (strFrame[0] != (byte)CGenerics.ASCII._STX) // 0x02
+            // 2. Frame[0] = STX; an empty frame has none
+            if (FrameLength == 0 || strFrame[0] != (byte)CGenerics.ASCII._STX) // 0x02
             {
                 FrameError = EFrameError.NO_STX_AT_BEGIN;
                 return;
@@ -529,8 +529,8 @@ namespace N_Frame
                 }
             }
 
-            // 4. Frame[FrameSize - 3]: must be ETX
-            if (strFrame[FrameLength - 3] != (byte)CGenerics.ASCII._ETX)
+            // 4. Frame[FrameSize - 3]: must be ETX; a frame shorter than three has no room for it
+            if (FrameLength < 3 || strFrame[FrameLength - 3] != (byte)CGenerics.ASCII._ETX)
             {
                 FrameError = EFrameError.NO_ETX_AT_END;
                 return;
@@ -579,12 +579,17 @@ namespace N_Frame
 
         private EFrameType BuildFrameType(char chTypeChar)
         {
-            // Only ACK, NAK and 'e' are recognized; every other type character gives unknown,
-            // which maps to archive type unknown.
+            // Only ACK, NAK and 'e' are recognized, and WAIT ON and WAIT OFF, which like a SYN ask
+            // to keep waiting; every other type character gives unknown, which maps to archive
+            // type unknown.
             switch (chTypeChar)
             {
                 case (char)CGenerics.ASCII._ACK: // 0x06
                     return CFrame.EFrameType.ACK;
+
+                case (char)CGenerics.ASCII._DC3: // WAIT ON
+                case (char)CGenerics.ASCII._DC4: // WAIT OFF
+                    return CFrame.EFrameType.SYN;
 
                 case (char)CGenerics.ASCII._NAK: // 0x15
                     return CFrame.EFrameType.NAK;

@@ -342,7 +342,7 @@ namespace N_Generics
             // Only codes up to space, and DEL, reach the name table below; space and DEL get names
             // here even though IsPrint treats them as printable.
             if (chChar > ASCII._SPC && chChar != ASCII._DEL)
-                return chChar.ToString();
+                return ((char)chChar).ToString();
 
             switch (chChar)
             {

@@ -132,16 +132,24 @@ namespace N_Protocol_FAS
         }
 
 
+        /// <summary>
+        /// Like a NAK, a CAN ends the transaction; its frame lets the host close the succession.
+        /// </summary>
         private void Received_CAN()
         {
             StopTimeout();
             Status = EProtocolStatus_FAS.RECEIVE_READY;
+
+            Frame_FAS_Rx.AppendToFrameBuffer(N_Generics.CGenerics.ASCII._CAN);
+            Frame_FAS_Rx.ValidateFrame_FAS(CFrame.EFrameError.NO_FRAME_ERROR);
+            Frame_FAS_Rx.BuildTypes_FAS((char)N_Generics.CGenerics.ASCII._CAN);
+            OnFrameReady(Frame_FAS_Rx);
         }
 
 
         /// <summary>
         /// Content bytes are collected in any state. Only the second BCC byte completes and
-        /// validates the frame.
+        /// validates the frame, which ends the reception.
         /// </summary>
         private void Received_AnyOther(char cReceivedCharacter)
         {
@@ -154,6 +162,7 @@ namespace N_Protocol_FAS
             else if (Status == EProtocolStatus_FAS.WAITING_FOR_BCC_2)
             {
                 StopTimeout();
+                Status = EProtocolStatus_FAS.RECEIVE_READY;
                 Frame_FAS_Rx.ValidateFrame_FAS();
                 Frame_FAS_Rx.BuildTypes_FAS('e');
                 OnFrameReady(Frame_FAS_Rx);
@@ -268,7 +277,9 @@ namespace N_Protocol_FAS
             // quickly cannot meet a stale state.
             Status = EProtocolStatus_FAS.WAITING_FOR_ACK;
             Frame_FAS_Rx.ClearBuffer();
-            Frame_FAS_Rx.Frame_Rx_ResponseType_FAS = ((CFrame_Tx_FAS)oFrame_Tx_FAS).Frame_Tx_ResponseType_FAS;
+            // Only a data frame sets the awaited response; an ACK or NAK sent for a line, such as
+            // the NAK that asks for it again, keeps the transaction's.
+            if (oFrame_Tx_FAS.IsDataFrame) Frame_FAS_Rx.Frame_Rx_ResponseType_FAS = ((CFrame_Tx_FAS)oFrame_Tx_FAS).Frame_Tx_ResponseType_FAS;
 
             byte[] abyTransmitBuffer;
             

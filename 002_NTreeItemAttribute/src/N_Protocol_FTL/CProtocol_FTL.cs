@@ -195,29 +195,34 @@ namespace N_Protocol_FTL
 
 		/// <summary>
 		/// This sends one frame over a fresh TCP connection, waits for a single read, feeds the
-		/// reply through the receive state machine, then closes the connection. It returns true
-		/// even when the send fails, and false only for a null frame, which Build_FTL_TcpIp
-		/// returns for text it cannot send.
+		/// reply through the receive state machine, then closes the connection. It returns false
+		/// when the send fails, and for a null frame, which Build_FTL_TcpIp returns for text it
+		/// cannot send.
 		/// </summary>
 		public bool WriteTcpIpData(byte[] byMessage)
 		{
 			if(byMessage == null) return false;
 			DisplayTcpIpMessage(byMessage);
-			if(SendToDevice(byMessage)) {
+			bool bSent = SendToDevice(byMessage);
+			if(bSent) {
 				StartTimeout(TimeoutParameter_FTL_AT, TimeoutEvent);
 				
 				byte[] abyReadData = new byte[1024];
 				// The reply is only what the first Read delivers, up to 300 bytes. A frame split
 				// across packets is cut off at that point.
 				abyReadData = ReadFromDevice();
+				// A data reply sends its ACK over a connection of its own, which replaces client;
+				// the field is set back so that this call closes its own connection.
+				TcpClient oClient = client;
 				AnalyzeIncomingTcpIp(abyReadData);
+				client = oClient;
 				
 			}
 			else {
 				CMainForm._oActivityView.ShowArchiveEntry_Invoke(new CArchiveEntry(DateTime.Now,CArchiveEntry.EArchiveType.ERROR,"TCP-IP "+CMultiCulture.GetResourceString("_not_connected")));
 			}
 			if(client != null) client.Close();
-			return true;
+			return bSent;
 		}
 
 		public bool SendToDevice(byte[] byMessage)
@@ -658,7 +663,7 @@ namespace N_Protocol_FTL
 			if (eActualStatus_FTL == EProtocolStatus_FTL.RECEIVE_READY) return;           // Gehoert zu keiner Uebertragung
 
 			StopTimeout();
-			TimeoutParameter_FTL_dT.TimeoutCharCount = Frame_Rx_FTL.FrameLength + 1;
+			TimeoutParameter_FTL_dT.TimeoutCharCount = _strReadProtocolBuffer.Length + 1;
 			
 			StartTimeout(TimeoutParameter_FTL_dT, TimeoutEvent);
 			AppendToBuffer(ASCII._ETX);
@@ -866,8 +871,8 @@ namespace N_Protocol_FTL
 				if(strData == "XON") return strData;
 				if(strData == "XOFF") return strData;
 				int iCommaIndex	= strData.IndexOf(",");
-				// If there is no comma, Substring throws and the exception text is returned as the
-				// opcode.
+				// Without a comma the whole string is the opcode.
+				if(iCommaIndex < 0) return strData;
 				string strOpCode = strData.Substring(0,iCommaIndex);
 				return strOpCode;
 			}

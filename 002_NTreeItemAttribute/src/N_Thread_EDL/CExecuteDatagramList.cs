@@ -19,8 +19,8 @@ namespace N_Thread_EDL
     public class CExecuteDatagramList
     {
         /// <summary>
-        /// 1 means keep running; any other value stops the wait loops. It is reset to 1 when each
-        /// run starts.
+        /// 1 means keep running; any other value stops the wait loops and sends no further frame.
+        /// It is reset to 1 when each run starts.
         /// </summary>
         public static long _lMustQuit = 1;
 
@@ -91,6 +91,7 @@ namespace N_Thread_EDL
                         Thread.Sleep(20);
                         iSleepCounter++;
                     }
+                    if (_lMustQuit != 1) return;
 
                     _oFrame_Tx = _oCurrentDatagram.GetCurrentFrame();
                     if (_oFrame_Tx == null) Debug.Write("\noFrame_Tx = null");

@@ -15,8 +15,10 @@ namespace N_Timeout
         {
             // Due time is TimeoutValue in milliseconds and period -1 disables repeating, so the
             // callback runs at most once; a due time of 0 fires at once on a thread-pool thread.
-            _oThTimer = new Timer(new TimerCallback(ThreadTimerTick), oTimeoutParameter, oTimeoutParameter.TimeoutValue, -1);
+            // The timer starts only once the handler is subscribed and the field is set.
             TimerEvent += oTimerEventHandler;
+            _oThTimer = new Timer(new TimerCallback(ThreadTimerTick), oTimeoutParameter, -1, -1);
+            _oThTimer.Change(oTimeoutParameter.TimeoutValue, -1);
         }
 
         /// <summary>

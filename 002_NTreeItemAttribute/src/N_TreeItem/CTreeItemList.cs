@@ -242,6 +242,8 @@ namespace N_TreeItem
         {
             // The level is taken from the start item, and only items on that same level are
             // compared.
+            // A path that goes on past the end of the list matches nothing.
+            if (GetTreeItem(iCurrentItemListIdx) == null) return -1;
             CTreeItemAttribute.ELevel eCurrentLevel    = GetTreeItem(iCurrentItemListIdx).TreeItemAttribute.Level;
             for (int i = iCurrentItemListIdx; i < GenTreeItemList.Count; i++)
             {
@@ -270,7 +272,7 @@ namespace N_TreeItem
             if (a_strVariableAndValue[1].IndexOf('"') == 0)
             {
                 a_strVariableAndValue[1] = a_strVariableAndValue[1].Substring(1);
-                if (a_strVariableAndValue[1].LastIndexOf('"') == (a_strVariableAndValue[1].Length - 1))
+                if (a_strVariableAndValue[1].Length > 0 && a_strVariableAndValue[1].LastIndexOf('"') == (a_strVariableAndValue[1].Length - 1))
                 {
                     a_strVariableAndValue[1] = a_strVariableAndValue[1].Remove(a_strVariableAndValue[1].Length - 1);
                 }
@@ -286,8 +288,11 @@ namespace N_TreeItem
             int iParentNodeLevelIdx = GetTreeItem(iParentNodeIdx).TreeItemAttribute.LevelInt + 1;   // Variable muss um 1 höher liegen
             int iNextVariableNodeInListIdx = iParentNodeIdx + 1;
             // Search first VARIABLE in next lower NODE level that will be checked if contains searched Variable name
+            // Both searches end where the node's subtree ends, at the next item on the node's
+            // level or above, so a later node's variables are never taken.
             while (iNextVariableNodeInListIdx < GenTreeItemList.Count)
             {
+                if (GetTreeItem(iNextVariableNodeInListIdx).TreeItemAttribute.LevelInt < iParentNodeLevelIdx) return -1;
                 if (GetTreeItem(iNextVariableNodeInListIdx).TreeItemAttribute.ItemTypeIsVARIABLE &&
                     GetTreeItem(iNextVariableNodeInListIdx).TreeItemAttribute.LevelInt == iParentNodeLevelIdx)
                     break;
@@ -299,6 +304,7 @@ namespace N_TreeItem
             // Now, jump through each variable and check these
             while (iNextVariableNodeInListIdx < GenTreeItemList.Count)
             {
+                if (GetTreeItem(iNextVariableNodeInListIdx).TreeItemAttribute.LevelInt < iParentNodeLevelIdx) break;
                 if (GetTreeItem(iNextVariableNodeInListIdx).TreeItemAttribute.ItemTypeIsVARIABLE)
                 {
                     // The scan stops at the first variable on another level, which ends this

@@ -341,9 +341,8 @@ namespace N_TreeItemAttribute
         {
             if (ItemType == EItemType.unknown) return false;
 
-            // NameWithIndex is empty exactly when Name is empty, because the index is appended
-            // only to an existing name.
-            if (string.IsNullOrEmpty(NameWithIndex)) return false;
+            // The name itself is checked: NameWithIndex of a nameless item still holds its index.
+            if (string.IsNullOrEmpty(Name)) return false;
 
             if (Access == EAccess.unknown) return false;
 

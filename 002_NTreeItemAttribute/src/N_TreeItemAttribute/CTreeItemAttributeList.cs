@@ -88,6 +88,7 @@ namespace N_TreeItemAttribute
             // Clearing the resolver stops external entities and DTDs from being fetched while the
             // file is read.
             reader.XmlResolver = null;
+            try {
             while (reader.Read ()) {
                 if (reader.NodeType == XmlNodeType.Element)  {   //  avoiding whitespace, comments, ...
 
@@ -222,10 +223,11 @@ namespace N_TreeItemAttribute
 
                 }   //   if (reader.NodeType == XmlNodeType.Element)
             }   // End    while (reader.Read ())
-
-            // Reaching a break also closes the reader here, because break only leaves the read
-            // loop.
+            } finally {
+            // Reaching a break, or an exception from a malformed file, also closes the reader
+            // here.
             reader.Close ();
+            }
 
         }   //  CTreeItemAttributeList
 
@@ -305,10 +307,10 @@ namespace N_TreeItemAttribute
                 }
             }   //   End    for (int iIndex = iReferenceParentNodeIndex + 1; iIndex < oTreeItemAttributeList.Count; iIndex++) 
             // The last parent copy has no sibling after it, so its children always go at the end
-            // of the list.
-            InsertInputAttributeList (oTreeItemAttributeList, oTreeItemInputAttributeList, oTreeItemAttributeList.Count);
+            // of the list; the first insert index is taken before they are added.
             if (iIndexForFirstInsert < 0)
                 iIndexForFirstInsert = oTreeItemAttributeList.Count;
+            InsertInputAttributeList (oTreeItemAttributeList, oTreeItemInputAttributeList, oTreeItemAttributeList.Count);
 
             return iIndexForFirstInsert;
         }   //   End    private int InsertRecursively    List<CTreeItemAttribute> oTreeItemAttributeList, ...

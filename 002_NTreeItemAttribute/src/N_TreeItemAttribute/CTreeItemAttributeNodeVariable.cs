@@ -217,7 +217,8 @@ namespace N_TreeItemAttribute
 
         #region Validation
         /// <summary>
-        /// A node or variable is valid only if the base checks pass and a response type is known.
+        /// A node or variable is valid only if the base checks pass and its response type and
+        /// special type are known.
         /// </summary>
         protected bool NodeVariableValidation_OK()
         {
@@ -225,6 +226,7 @@ namespace N_TreeItemAttribute
                 return false;
 
             if (ResponseType == EResponseType.unknown) return false;
+            if (SpecialType == ESpecialType.unknown) return false;
 
             return true;
         }

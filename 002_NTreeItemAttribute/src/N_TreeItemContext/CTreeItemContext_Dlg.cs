@@ -514,6 +514,7 @@ namespace N_TreeItemContext
             graphicsPath.AddEllipse(3, 3, 47, 38);
             graphicsPath.AddLines(aptPoints);
             ((Button)sender).Region = new Region(graphicsPath);
+            graphicsPath.Dispose();
         }
 
         private void _Button_Read_Paint(object sender, PaintEventArgs e)
@@ -525,6 +526,7 @@ namespace N_TreeItemContext
             GraphicsPath graphicsPath = new GraphicsPath(FillMode.Winding);
             graphicsPath.AddLines(aptPoints);
             ((Button)sender).Region = new Region(graphicsPath);
+            graphicsPath.Dispose();
         }
 
         private void _Button_Write_Paint(object sender, PaintEventArgs e)
@@ -535,6 +537,7 @@ namespace N_TreeItemContext
             GraphicsPath graphicsPath = new GraphicsPath(FillMode.Winding);
             graphicsPath.AddLines(aptPoints);
             ((Button)sender).Region = new Region(graphicsPath);
+            graphicsPath.Dispose();
         }
 
         private void _Button_Clear_Paint(object sender, PaintEventArgs e)
@@ -544,6 +547,7 @@ namespace N_TreeItemContext
             GraphicsPath graphicsPath = new GraphicsPath(FillMode.Winding);
             graphicsPath.AddLines(aptPoints);
             ((Button)sender).Region = new Region(graphicsPath);
+            graphicsPath.Dispose();
         }
 
         /// <summary>
