@@ -103,7 +103,6 @@ namespace N_TreeItemAttribute
                 return false;
 
             if (VariableType == EVariableType.unknown) return false;
-            if (SpecialType == ESpecialType.unknown) return false;
 
             // Format must be present and non-empty for a variable to be valid.
             if (string.IsNullOrEmpty(Format)) return false;
