@@ -15,28 +15,28 @@ namespace N_ActivityFilter
 
         //----------------------------------------------------------
         //----------------------------------------------------------
-        #region [4ddb.27]   Konstruktoren
+        #region Konstruktoren
 
         public CActivityFilter ()
         {
         }
 
-        #endregion [4ddb.27]   Konstruktoren
+        #endregion Konstruktoren
 
 
 
         //----------------------------------------------------------
         //----------------------------------------------------------
-        #region [4d55.27]    Properties
+        #region Properties
 
         public static EArchiveEntryFilter  ArchiveEntryFilter           {
             get { return _eArchiveEntryFilter;           } set { _eArchiveEntryFilter           = value; }
         }
-        #endregion [4d55.27]    Properties
+        #endregion Properties
 
         //----------------------------------------------------------
         //----------------------------------------------------------
-        #region [4848.27]    Methoden
+        #region Methoden
         public bool NewActivityFilter ()
         {
             CActivityFilter_Dlg   oActivityFilterDlg;
@@ -61,7 +61,7 @@ namespace N_ActivityFilter
             return false;
         }
 
-        #region [4ecb.27]   Statische Methoden
+        #region Statische Methoden
 
 
 
@@ -152,13 +152,13 @@ namespace N_ActivityFilter
             _bLeadingADFs = false;
             return true;
         }
-        #endregion [4ecb.27]   Statische Methoden
-        #endregion [4842.27]    Methoden
+        #endregion Statische Methoden
+        #endregion Methoden
 
 
         //----------------------------------------------------------
         //----------------------------------------------------------
-        #region [3efa.27]    private Variable
+        #region private Variable
         [Flags]
         public enum EArchiveEntryFilter : int  {
             /// <summary>
@@ -182,7 +182,7 @@ namespace N_ActivityFilter
 
         private   static  bool _bLeadingADFs   =  false; 
 
-        #endregion [3efa.27]    private Variable
+        #endregion private Variable
 
     }
 }

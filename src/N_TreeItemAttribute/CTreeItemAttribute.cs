@@ -2,8 +2,6 @@ using System;
 
 namespace N_TreeItemAttribute
 {
-    #region enum
-
     [Serializable]
     public abstract class CTreeItemAttribute
     {
@@ -353,7 +351,5 @@ namespace N_TreeItemAttribute
         #endregion Method
 
     }   // End CTreeItemAttribute
-
-    #endregion enum
 
 }    // End namespace N_TreeItemAttribute

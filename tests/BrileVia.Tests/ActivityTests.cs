@@ -36,7 +36,7 @@ public class ActivityTests
     }
 
     [Fact]
-    public void J8_StoreAndStoreAtWriteTheHeaderAndOneLinePerEntry()
+    public void StoreAndStoreAtWriteTheHeaderAndOneLinePerEntry()
     {
         CMainForm oForm = Start();
         string strStoreAt = TempFile(".txt");
@@ -87,7 +87,7 @@ public class ActivityTests
     /// a second page, and every page is footed with its number and the page count.
     /// </summary>
     [Fact]
-    public void J8_PrintGivesAPdfWithHeaderEntriesAndPageFootersOnEveryPage()
+    public void PrintGivesAPdfWithHeaderEntriesAndPageFootersOnEveryPage()
     {
         CMainForm oForm = Start();
         try
@@ -112,7 +112,7 @@ public class ActivityTests
     }
 
     [Fact]
-    public void J9_ClearViewEmptiesTheListAndTheArchive()
+    public void ClearViewEmptiesTheListAndTheArchive()
     {
         CMainForm oForm = Start();
         try
@@ -129,7 +129,7 @@ public class ActivityTests
     }
 
     [Fact]
-    public void J10_BatchFileRunsItsDatagramsInOrderAgainstTheStandIn()
+    public void BatchFileRunsItsDatagramsInOrderAgainstTheStandIn()
     {
         string strJob = TempFile(".job");
         File.WriteAllText(strJob, "; ENQ,FTL,SYSTEM,ErrCount\n! ENQ,FTL,SYSTEM,DateTime\n;;Batch begins\nENQ,FTL,SYSTEM,FTL_Vers\n#SET,FTL,FS,CWD=/batch\tjob\nENQ,FTL,FS,CWD\n");
@@ -167,7 +167,7 @@ public class ActivityTests
     }
 
     [Fact]
-    public void J11_ViewFilterHidesAUntickedTypeInTheListAndInStore()
+    public void ViewFilterHidesAUntickedTypeInTheListAndInStore()
     {
         string strJob = TempFile(".job");
         File.WriteAllText(strJob, "ENQ,FTL,SYSTEM,FTL_Vers\n");

@@ -30,7 +30,7 @@ public class CultureTests
     }
 
     [Fact]
-    public void J12_ChoosingGermanRelabelsLogsAndIsStoredForTheNextStart()
+    public void ChoosingGermanRelabelsLogsAndIsStoredForTheNextStart()
     {
         CMainForm oForm = Start();
         try
@@ -83,7 +83,7 @@ public class CultureTests
     }
 
     [Fact]
-    public void J12_CultureWithoutResourcesLeavesTheLanguage()
+    public void CultureWithoutResourcesLeavesTheLanguage()
     {
         CMainForm oForm = Start();
         try

@@ -17,7 +17,7 @@ public class SerialTests
     const int EMIS2_FTL = 1;
 
     [Fact]
-    public void J3_ConnectOpensCom1SendsTheFtlInitAndDisconnectCloses()
+    public void ConnectOpensCom1SendsTheFtlInitAndDisconnectCloses()
     {
         using (new SerialLine("FTL"))
         {
@@ -45,7 +45,7 @@ public class SerialTests
     }
 
     [Fact]
-    public void J3_ConnectWithoutTheStandInLogsTheOpenError()
+    public void ConnectWithoutTheStandInLogsTheOpenError()
     {
         File.Delete(SerialLine.ComLink);
         System.Diagnostics.Process.Start("ln", "-s /nonexistent/pty " + SerialLine.ComLink).WaitForExit();
@@ -68,7 +68,7 @@ public class SerialTests
     }
 
     [Fact]
-    public void J4_FtlDatagramsGoOutFramedAndTheirAnswersReachTheTree()
+    public void FtlDatagramsGoOutFramedAndTheirAnswersReachTheTree()
     {
         using (SerialLine oLine = new SerialLine("FTL"))
         {
@@ -104,7 +104,7 @@ public class SerialTests
     }
 
     [Fact]
-    public void J4_FtlContentLongerThanOneFrameGoesAsAdfFramesAndEndsRight()
+    public void FtlContentLongerThanOneFrameGoesAsAdfFramesAndEndsRight()
     {
         using (SerialLine oLine = new SerialLine("FTL"))
         {
@@ -134,7 +134,7 @@ public class SerialTests
     }
 
     [Fact]
-    public void J4_FtlTimeoutsAreLoggedAndTheProgramIsReadyAgain()
+    public void FtlTimeoutsAreLoggedAndTheProgramIsReadyAgain()
     {
         using (SerialLine oLine = new SerialLine("FTL"))
         {
@@ -153,7 +153,7 @@ public class SerialTests
     }
 
     [Fact]
-    public void J4_FasInitAndDatagramsAreAnsweredAndReachTheTree()
+    public void FasInitAndDatagramsAreAnsweredAndReachTheTree()
     {
         using (SerialLine oLine = new SerialLine("FAS"))
         {
@@ -193,7 +193,7 @@ public class SerialTests
     }
 
     [Fact]
-    public void J5_LeftClickShowsThePathAndDoubleClickReadsTheValue()
+    public void LeftClickShowsThePathAndDoubleClickReadsTheValue()
     {
         using (new SerialLine("FTL"))
         {
@@ -214,7 +214,7 @@ public class SerialTests
     }
 
     [Fact]
-    public void J7_DeleteAllValuesClearsEveryValueAndLogsIt()
+    public void DeleteAllValuesClearsEveryValueAndLogsIt()
     {
         using (new SerialLine("FTL"))
         {

@@ -7,7 +7,7 @@ using static TestProgram;
 public class StartTests
 {
     [Fact]
-    public void J1_MainWindowOpensWithVersionLabelsAndTheConfiguredTree()
+    public void MainWindowOpensWithVersionLabelsAndTheConfiguredTree()
     {
         CMainForm oForm = Start();
         try
@@ -26,7 +26,7 @@ public class StartTests
     }
 
     [Fact]
-    public void J2_EachDeviceTypeShowsItsProtocolTreeAndTcpGroupAndIsStored()
+    public void EachDeviceTypeShowsItsProtocolTreeAndTcpGroupAndIsStored()
     {
         CMainForm oForm = Start();
         try

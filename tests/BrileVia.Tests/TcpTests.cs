@@ -24,7 +24,7 @@ public class TcpTests
     }
 
     [Fact]
-    public void J13_FtlOverTcpConnectsReadsSetsAndDisconnects()
+    public void FtlOverTcpConnectsReadsSetsAndDisconnects()
     {
         using (TcpDevice oDevice = new TcpDevice())
         {

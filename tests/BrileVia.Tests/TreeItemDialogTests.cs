@@ -23,7 +23,7 @@ public class TreeItemDialogTests
     }
 
     [Fact]
-    public void J6_DetailsDialogReadsWritesClearsAndCancels()
+    public void DetailsDialogReadsWritesClearsAndCancels()
     {
         using (SerialLine oLine = new SerialLine("FTL"))
         {
