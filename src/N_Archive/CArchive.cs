@@ -26,7 +26,7 @@ namespace N_Archive
             }
         }
 
-        public static void ClearTreeItemList()
+        public static void ClearArchive()
         {
             _oArchiveEntryList.Clear();
         }

@@ -83,8 +83,8 @@ namespace N_BatchJob
 
                 iInd = 0;
                 // Skips leading whitespace and control characters, which are all values up to and
-                // including 32.
-                while ((iInd < iLength) && (!(strRemainBatch[iInd] > (char)32))) // not a character
+                // including space.
+                while ((iInd < iLength) && (!(strRemainBatch[iInd] > (char)CGenerics.ASCII._SPC))) // not a character
                 {
                     iInd++;
                 }
@@ -114,10 +114,10 @@ namespace N_BatchJob
                     {
                         // Control characters other than CR and LF become spaces, so the stored
                         // text stays on one line while its length is kept.
-                        if (strRemainBatch[iInd] < 32)
+                        if (strRemainBatch[iInd] < (char)CGenerics.ASCII._SPC)
                         {
                             strRemainBatch = strRemainBatch.Remove(iInd, 1);
-                            strRemainBatch = strRemainBatch.Insert(iInd, " "); // replace other control characters inside a job with character 32
+                            strRemainBatch = strRemainBatch.Insert(iInd, " "); // replace other control characters inside a job with a space
                         }
                         iInd++;
                     }
@@ -168,7 +168,7 @@ namespace N_BatchJob
                     // inside it become spaces, so a tab does not split the job.
                     while ((iInd < iLength) && (CGenerics.IsNotCRorLF(strRemainBatch[iInd])))
                     {
-                        if (strRemainBatch[iInd] < 32)
+                        if (strRemainBatch[iInd] < (char)CGenerics.ASCII._SPC)
                         {
                             strRemainBatch = strRemainBatch.Remove(iInd, 1);
                             strRemainBatch = strRemainBatch.Insert(iInd, " ");

@@ -95,11 +95,11 @@ namespace N_BrileVia
 		private System.Windows.Forms.ToolStripMenuItem _Store;
 		private System.Windows.Forms.ToolStripMenuItem __StoreAt;
 		private System.Windows.Forms.ToolStripMenuItem __Print;
-		private System.Windows.Forms.ToolStripMenuItem __ClearTelegrams;
+		private System.Windows.Forms.ToolStripMenuItem __LoadBatchJob;
 		private System.Windows.Forms.ToolStripSeparator toolStripSeparator2;
 		private System.Windows.Forms.ToolStripSeparator toolStripSeparator3;
 		private System.Windows.Forms.ToolStripSeparator toolStripSeparator4;
-		private System.Windows.Forms.ToolStripMenuItem __LoadBatchJob;
+		private System.Windows.Forms.ToolStripMenuItem __ClearTelegrams;
 		private System.Windows.Forms.ToolStripMenuItem __TelegramFilter;
 		private System.Windows.Forms.ToolStripMenuItem __ToggleReportCounter;
 		private System.Windows.Forms.ToolStripMenuItem __SpecialACKs;
@@ -304,8 +304,8 @@ namespace N_BrileVia
         void ClearView_Click(object sender, EventArgs e)
         {
             _oActivityView.Clear();
-            // This clears the view and the archived tree item list together.
-            N_Archive.CArchive.ClearTreeItemList();
+            // This clears the view and the archive together.
+            N_Archive.CArchive.ClearArchive();
         }
 
         // LoadBatchFile
@@ -419,7 +419,7 @@ namespace N_BrileVia
             {
                 if( oFrame_Rx_FAS.IsDataFrame)
                 {
-                    oArchiveEntry = new CArchiveEntry(DateTime.Now, (CFrame)oFrame_Rx_FAS);
+                    oArchiveEntry = new CArchiveEntry(DateTime.Now, oFrame_Rx_FAS);
 
                     _oActivityView.ShowArchiveEntry_Invoke(oArchiveEntry);
 
@@ -567,8 +567,8 @@ namespace N_BrileVia
     		this.__StoreAt = new System.Windows.Forms.ToolStripMenuItem();
     		this.__Print = new System.Windows.Forms.ToolStripMenuItem();
     		this.toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
-    		this.__LoadBatchJob = new System.Windows.Forms.ToolStripMenuItem();
     		this.__ClearTelegrams = new System.Windows.Forms.ToolStripMenuItem();
+    		this.__LoadBatchJob = new System.Windows.Forms.ToolStripMenuItem();
     		this.toolStripSeparator2 = new System.Windows.Forms.ToolStripSeparator();
     		this.__TelegramFilter = new System.Windows.Forms.ToolStripMenuItem();
     		this.toolStripSeparator3 = new System.Windows.Forms.ToolStripSeparator();
@@ -886,8 +886,8 @@ namespace N_BrileVia
     						this.__StoreAt,
     						this.__Print,
     						this.toolStripSeparator1,
-    						this.__LoadBatchJob,
     						this.__ClearTelegrams,
+    						this.__LoadBatchJob,
     						this.toolStripSeparator2,
     						this.__TelegramFilter,
     						this.toolStripSeparator3,
@@ -926,19 +926,19 @@ namespace N_BrileVia
     		this.toolStripSeparator1.Name = "toolStripSeparator1";
     		this.toolStripSeparator1.Size = new System.Drawing.Size(203, 6);
     		// 
-    		// __LoadBatchJob
-    		// 
-    		this.__LoadBatchJob.Name = "__LoadBatchJob";
-    		this.__LoadBatchJob.Size = new System.Drawing.Size(206, 22);
-    		this.__LoadBatchJob.Text = "_ClearView";
-    		this.__LoadBatchJob.Click += new System.EventHandler(this.ClearView_Click);
-    		// 
     		// __ClearTelegrams
     		// 
     		this.__ClearTelegrams.Name = "__ClearTelegrams";
     		this.__ClearTelegrams.Size = new System.Drawing.Size(206, 22);
-    		this.__ClearTelegrams.Text = "_LoadBatchJob";
-    		this.__ClearTelegrams.Click += new System.EventHandler(this.LoadBatchFile_Click);
+    		this.__ClearTelegrams.Text = "_ClearView";
+    		this.__ClearTelegrams.Click += new System.EventHandler(this.ClearView_Click);
+    		// 
+    		// __LoadBatchJob
+    		// 
+    		this.__LoadBatchJob.Name = "__LoadBatchJob";
+    		this.__LoadBatchJob.Size = new System.Drawing.Size(206, 22);
+    		this.__LoadBatchJob.Text = "_LoadBatchJob";
+    		this.__LoadBatchJob.Click += new System.EventHandler(this.LoadBatchFile_Click);
     		// 
     		// toolStripSeparator2
     		// 
@@ -993,7 +993,7 @@ namespace N_BrileVia
     		this._ListViewIcons.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("_ListViewIcons.ImageStream")));
     		this._ListViewIcons.TransparentColor = System.Drawing.Color.Transparent;
     		this._ListViewIcons.Images.SetKeyName(0, "Question.ico");
-    		this._ListViewIcons.Images.SetKeyName(1, "HandleFileToDatagramList.ico");
+    		this._ListViewIcons.Images.SetKeyName(1, "Open.ico");
     		this._ListViewIcons.Images.SetKeyName(2, "Close.ico");
     		this._ListViewIcons.Images.SetKeyName(3, "Read.ico");
     		this._ListViewIcons.Images.SetKeyName(4, "Text.ico");
@@ -1141,17 +1141,17 @@ namespace N_BrileVia
 
             if( _oProtocol_FTL.TransmitFrame_FTL(oFrame_Tx_FTL) )
             {
-                string strSendNAK = @"<<T_TEF>";     
+                string strSendTEF = @"<<T_TEF>";     
                 
-                CArchiveEntry oArchiveEntry_SendNAK = new CArchiveEntry(DateTime.Now, oFrame_Tx_FTL.ArchiveType, strSendNAK);
+                CArchiveEntry oArchiveEntry_SendTEF = new CArchiveEntry(DateTime.Now, oFrame_Tx_FTL.ArchiveType, strSendTEF);
     
-                _oActivityView.ShowArchiveEntry_Invoke(oArchiveEntry_SendNAK);
+                _oActivityView.ShowArchiveEntry_Invoke(oArchiveEntry_SendTEF);
 
             	return(true);
             }
        	
         	return(false);
-        }	// end of 'SendNAK_FTL'
+        }	// end of 'SendTEF_FTL'
 
         /// <summary>
         /// Resends the frame last sent by CExecuteDatagramList, but only if it is an FTL frame.
@@ -1163,7 +1163,7 @@ namespace N_BrileVia
         	{
             	if(_oProtocol_FTL.TransmitFrame_FTL(N_Thread_EDL.CExecuteDatagramList._oFrame_Tx)) 
            		{
-                	_oActivityView.ShowArchiveEntry_Invoke(new CArchiveEntry(DateTime.Now, (CFrame)N_Thread_EDL.CExecuteDatagramList._oFrame_Tx));
+                	_oActivityView.ShowArchiveEntry_Invoke(new CArchiveEntry(DateTime.Now, N_Thread_EDL.CExecuteDatagramList._oFrame_Tx));
 
                 	return(true);
             	}
@@ -1346,9 +1346,7 @@ namespace N_BrileVia
             		// the send thread.
             		if(_bTcpIpActive)
             		{
-            			byte[] atByteCommandBuffer = new byte[ Datagram.DatagramStr.Length + 7];
-            	
-            			atByteCommandBuffer = _oProtocol_FTL.Build_FTL_TcpIp(Datagram.DatagramStr);
+            			byte[] atByteCommandBuffer = _oProtocol_FTL.Build_FTL_TcpIp(Datagram.DatagramStr);
             			
               	  		_oProtocol_FTL.WriteTcpIpData(atByteCommandBuffer);
             		}
@@ -1422,9 +1420,7 @@ namespace N_BrileVia
             
             if(_bTcpIpActive)
 			{
-				byte[] atByteCommandBuffer = new byte[ _DatagramLine_ComboBox.Text.Length + 7];
-            	
-            	atByteCommandBuffer = _oProtocol_FTL.Build_FTL_TcpIp(_DatagramLine_ComboBox.Text);
+				byte[] atByteCommandBuffer = _oProtocol_FTL.Build_FTL_TcpIp(_DatagramLine_ComboBox.Text);
             			
             	_oProtocol_FTL.WriteTcpIpData(atByteCommandBuffer);
             }
@@ -1436,8 +1432,7 @@ namespace N_BrileVia
 
         void ComboBoxLine_KeyDown(object sender, KeyEventArgs e)
         {
-            // KeyValue 13 is Enter.
-            if (e.KeyValue == 13)
+            if (e.KeyCode == Keys.Enter)
             {
                 if (CProtocol.TransactionRunning)
                 {
@@ -1451,9 +1446,7 @@ namespace N_BrileVia
                 
 	            if(_bTcpIpActive)
 				{
-					byte[] atByteCommandBuffer = new byte[ _DatagramLine_ComboBox.Text.Length + 7];
-            	
-            		atByteCommandBuffer = _oProtocol_FTL.Build_FTL_TcpIp(_DatagramLine_ComboBox.Text);
+					byte[] atByteCommandBuffer = _oProtocol_FTL.Build_FTL_TcpIp(_DatagramLine_ComboBox.Text);
             			
             		_oProtocol_FTL.WriteTcpIpData(atByteCommandBuffer);
             	}
@@ -1692,7 +1685,7 @@ namespace N_BrileVia
             {
                 if( oFrame_Rx_FTL.IsDataFrame)
                 {
-                    oArchiveEntry = new CArchiveEntry(DateTime.Now, (CFrame)oFrame_Rx_FTL);
+                    oArchiveEntry = new CArchiveEntry(DateTime.Now, oFrame_Rx_FTL);
 
                     _oActivityView.ShowArchiveEntry_Invoke(oArchiveEntry);
 					
@@ -2121,9 +2114,7 @@ namespace N_BrileVia
 						// open.
 						string strDatagram = "ENQ,FTL,SYSTEM,FTL_Vers";
 						
-						byte[] atByteCommandBuffer = new byte[ strDatagram.Length + 7]; 
-
-						atByteCommandBuffer        = _oProtocol_FTL.Build_FTL_TcpIp(strDatagram);
+						byte[] atByteCommandBuffer = _oProtocol_FTL.Build_FTL_TcpIp(strDatagram);
 
 						_oProtocol_FTL.WriteTcpIpData(atByteCommandBuffer);	
            			}

@@ -7,15 +7,15 @@ namespace N_ConverterMethods
     public static class CConverterMethods
     {
         /// <summary>
-        /// Sentinel for a failed int conversion, equal to int.MinValue, so a real input of that
-        /// value cannot be told apart from an error.
+        /// Sentinel for a failed int conversion, so a real input of that value cannot be told apart
+        /// from an error.
         /// </summary>
-        private const int _iErrorValue = -2147483648;
+        private const int _iErrorValue = int.MinValue;
         /// <summary>
-        /// Sentinel for a failed uint conversion, equal to uint.MaxValue.
+        /// Sentinel for a failed uint conversion.
         /// </summary>
-        private const uint _uErrorValue = 4294967295;
-        private const long _lErrorValue = -9223372036854775808;
+        private const uint _uErrorValue = uint.MaxValue;
+        private const long _lErrorValue = long.MinValue;
         /// <summary>
         /// NaN never compares equal to itself, so callers must test a result with Double.IsNaN
         /// rather than ==.
@@ -152,7 +152,7 @@ namespace N_ConverterMethods
 
             // A non-numeric part yields int.MinValue; for the year that fails the 1900 check, for
             // other parts the DateTime constructor throws and the catch returns the error value.
-            int iJjjjMmDdHhMmSs = StringToInt(strFtlDateTime.Substring(0,  4));  // yyyyMMddhhmmss
+            int iJjjj           = StringToInt(strFtlDateTime.Substring(0,  4));  // yyyyMMddhhmmss
             int iMm             = StringToInt(strFtlDateTime.Substring(4,  2));
             int iDd             = StringToInt(strFtlDateTime.Substring(6,  2));
             int iHh             = StringToInt(strFtlDateTime.Substring(8,  2));
@@ -160,9 +160,9 @@ namespace N_ConverterMethods
             int iSs             = StringToInt(strFtlDateTime.Substring(12, 2));
 
             // Years before 1900 count as invalid, which also catches "0000..." texts.
-            if (iJjjjMmDdHhMmSs < 1900) return oErrorDateTime;
+            if (iJjjj < 1900) return oErrorDateTime;
 
-            try { return new DateTime(iJjjjMmDdHhMmSs, iMm, iDd, iHh, iMi, iSs); }
+            try { return new DateTime(iJjjj, iMm, iDd, iHh, iMi, iSs); }
             catch { return oErrorDateTime; }
         }
 
@@ -172,13 +172,12 @@ namespace N_ConverterMethods
             {
                 // No length check: a text shorter than 19 characters makes Substring throw, which
                 // the catch turns into DateTime.MinValue.
-                DateTime  oDateTime = new DateTime(StringToInt(strXMLDateTime.Substring(0, 4)),    // yyyy-MM-ddThh:mm:ss
-                                                   StringToInt(strXMLDateTime.Substring(5, 2)),
-                                                   StringToInt(strXMLDateTime.Substring(8, 2)),
-                                                   StringToInt(strXMLDateTime.Substring(11,2)),
-                                                   StringToInt(strXMLDateTime.Substring(14,2)),
-                                                   StringToInt(strXMLDateTime.Substring(17,2)));
-                return         oDateTime;
+                return new DateTime(StringToInt(strXMLDateTime.Substring(0, 4)),    // yyyy-MM-ddThh:mm:ss
+                                    StringToInt(strXMLDateTime.Substring(5, 2)),
+                                    StringToInt(strXMLDateTime.Substring(8, 2)),
+                                    StringToInt(strXMLDateTime.Substring(11,2)),
+                                    StringToInt(strXMLDateTime.Substring(14,2)),
+                                    StringToInt(strXMLDateTime.Substring(17,2)));
             }
             catch { return DateTime.MinValue; }
         }

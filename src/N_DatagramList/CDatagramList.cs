@@ -54,7 +54,7 @@ namespace N_DatagramList
         {
             if (DatagramAvailable)
             {
-                N_Datagram.CDatagram oDatagram = (N_Datagram.CDatagram)_oDatagramList[0];
+                N_Datagram.CDatagram oDatagram = _oDatagramList[0];
                 _oDatagramList.RemoveAt(0);
 
                 return oDatagram;

@@ -53,7 +53,6 @@ namespace N_FTL
     /// </summary>
     public static ushort Build_CRC16(string strPreparedFrame)
     {
-      ushort uiTmp;
       ushort uiPolynom = 0xA001;
 
       byte[] byArray = CConverterMethods.StringToByteArray(strPreparedFrame);
@@ -66,8 +65,7 @@ namespace N_FTL
         {
           if ((uiCRC & 0x01) != 0)
           {
-            uiTmp = (ushort)(uiPolynom ^ (uiCRC >> 1));
-            uiCRC = uiTmp;
+            uiCRC = (ushort)(uiPolynom ^ (uiCRC >> 1));
           }
           else
           {

@@ -77,26 +77,26 @@ namespace N_Frame
         this.FrameError = CFrame.EFrameError.NO_ETX_AT_END;
         return;
       }
-      char chCRC16Char = strFrame[this.FrameLength - 4];
-      if (CGenerics.IsCapitalHexNumber(chCRC16Char) == false)
+      char chCRCDigit1 = strFrame[this.FrameLength - 4];
+      if (CGenerics.IsCapitalHexNumber(chCRCDigit1) == false)
       {
         this.FrameError = CFrame.EFrameError.WRONG_CRC16;
         return;
       }
-      char chCRC15Char = strFrame[this.FrameLength - 3];
-      if (CGenerics.IsHexNumber(chCRC15Char) == false)
+      char chCRCDigit2 = strFrame[this.FrameLength - 3];
+      if (CGenerics.IsHexNumber(chCRCDigit2) == false)
       {
         this.FrameError = CFrame.EFrameError.WRONG_CRC16;
         return;
       }
-      char chCRC14Char = strFrame[this.FrameLength - 2];
-      if (CGenerics.IsHexNumber(chCRC14Char) == false)
+      char chCRCDigit3 = strFrame[this.FrameLength - 2];
+      if (CGenerics.IsHexNumber(chCRCDigit3) == false)
       {
         this.FrameError = CFrame.EFrameError.WRONG_CRC16;
         return;
       }
-      char chCRC13Char = strFrame[this.FrameLength - 1];
-      if (CGenerics.IsHexNumber(chCRC13Char) == false)
+      char chCRCDigit4 = strFrame[this.FrameLength - 1];
+      if (CGenerics.IsHexNumber(chCRCDigit4) == false)
       {
         this.FrameError = CFrame.EFrameError.WRONG_CRC16;
         return;
@@ -104,10 +104,10 @@ namespace N_Frame
       // The checksum covers everything before the CRC digits, STX and ETX included.
       ushort uiCRC16 = C_FTL.Build_CRC16(strFrame.Substring(0, this.FrameLength - 4));
       // Digits are read most significant first, so "1A2B" gives 0x1A2B.
-      if ((ushort)((CGenerics.HexNumberOfASCII(chCRC16Char) << 12)
-                  + (CGenerics.HexNumberOfASCII(chCRC15Char) << 8)
-                    + (CGenerics.HexNumberOfASCII(chCRC14Char) << 4)
-                      + (CGenerics.HexNumberOfASCII(chCRC13Char))) != uiCRC16)
+      if ((ushort)((CGenerics.HexNumberOfASCII(chCRCDigit1) << 12)
+                  + (CGenerics.HexNumberOfASCII(chCRCDigit2) << 8)
+                    + (CGenerics.HexNumberOfASCII(chCRCDigit3) << 4)
+                      + (CGenerics.HexNumberOfASCII(chCRCDigit4))) != uiCRC16)
       {
         this.FrameError = CFrame.EFrameError.WRONG_CRC16;
         return;

@@ -52,14 +52,13 @@ namespace N_Frame
 
             // The checksum is taken over STX, content and ETX, so it must be computed after ETX is
             // appended and before the checksum characters.
-            byte REG = N_FAS.C_FAS.Build_BCC8(Frame);
+            byte byBCC8 = N_FAS.C_FAS.Build_BCC8(Frame);
             // The checksum byte is sent as two hex characters, high nibble first; e.g. 0x3A gives
             // '3' then 'A'.
-            AppendToFrameBuffer(N_Generics.CGenerics.CharOfHexByteNumber((byte)((REG >> 4) & 0x0F)));
-            AppendToFrameBuffer(N_Generics.CGenerics.CharOfHexByteNumber((byte)((REG >> 0) & 0x0F)));
+            AppendToFrameBuffer(N_Generics.CGenerics.CharOfHexByteNumber((byte)((byBCC8 >> 4) & 0x0F)));
+            AppendToFrameBuffer(N_Generics.CGenerics.CharOfHexByteNumber((byte)((byBCC8 >> 0) & 0x0F)));
 
             FrameError = CFrame.EFrameError.NO_FRAME_ERROR;
-            return;
         }
 
     }

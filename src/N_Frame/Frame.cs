@@ -574,7 +574,7 @@ namespace N_Frame
         public void BuildTypes_FAS(char chTypeChar)
         {
             FrameType = BuildFrameType(chTypeChar);
-            ArchiveType = BuildArchiveType_FTL(FrameType);
+            ArchiveType = BuildArchiveType_FAS(FrameType);
         }
 
         private EFrameType BuildFrameType(char chTypeChar)
@@ -602,7 +602,7 @@ namespace N_Frame
         }
 
 
-        private CArchiveEntry.EArchiveType BuildArchiveType_FTL(EFrameType eFrameType)
+        private CArchiveEntry.EArchiveType BuildArchiveType_FAS(EFrameType eFrameType)
         {
             switch (eFrameType)
             {
@@ -633,9 +633,7 @@ namespace N_Frame
                     return CArchiveEntry.EArchiveType.INPUT_TEF;
 
                 case CFrame.EFrameType.NAK:
-                    int iNAK = 5;
-                    ArchiveType = (CArchiveEntry.EArchiveType)iNAK;
-                    return ArchiveType;
+                    return CArchiveEntry.EArchiveType.INPUT_NAK;
             }
 
             return CArchiveEntry.EArchiveType.unknown;

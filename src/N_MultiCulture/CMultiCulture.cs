@@ -58,7 +58,7 @@ namespace N_MultiCulture
         if (_oResourceManager != null)
         {
           // This lookup makes a missing resource set fail here, which leaves the manager null.
-          string strTestString = _oResourceManager.GetString(_strCurrentCultureName);
+          _oResourceManager.GetString(_strCurrentCultureName);
         }
       }
       catch

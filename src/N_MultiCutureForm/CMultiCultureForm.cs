@@ -40,7 +40,7 @@ namespace N_MultiCutureForm
       this._MCultureSelect.Size = new System.Drawing.Size(247, 149);
       this._MCultureSelect.TabIndex = 0;
       this._MCultureSelect.SelectReadyEvent += new
-        N_MultipleCultureSelect.SelectReady_Delegate(this.TestForm_SelectReady);
+        N_MultipleCultureSelect.SelectReady_Delegate(this.MultiCultureForm_SelectReady);
       // 
       // CMultiCultureForm
       // 
@@ -56,7 +56,7 @@ namespace N_MultiCutureForm
       this.ShowInTaskbar = false;
       this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
       this.Text = "CultureName Selection";
-      this.Load += new System.EventHandler(this.TestForm_Load);
+      this.Load += new System.EventHandler(this.MultiCultureForm_Load);
       this.ResumeLayout(false);
 
     }
@@ -73,12 +73,12 @@ namespace N_MultiCutureForm
       this.Size = new System.Drawing.Size(this.Size.Width, this._MCultureSelect.Height + 30);
     }
 
-    private void TestForm_Load(object sender, System.EventArgs e)
+    private void MultiCultureForm_Load(object sender, System.EventArgs e)
     {
       this._MCultureSelect.ShowList();
     }
 
-    private void TestForm_SelectReady(object sender, CImageData e)
+    private void MultiCultureForm_SelectReady(object sender, CImageData e)
     {
       // A null choice means the picker was cancelled.
       if (e == null) this.DialogResult = DialogResult.Cancel;

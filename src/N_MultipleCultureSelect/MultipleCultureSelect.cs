@@ -44,10 +44,10 @@ namespace N_MultipleCultureSelect {
 
                 // Each visible row is taken as 22 pixels, plus 4 for the border: five rows give 5
                 // * 22 + 4 = 114, the designer height of the list.
-                int iTreeHeight = iRows * 22 + 4;
-                _ListView.Size = new Size(_ListView.Size.Width, iTreeHeight);
-                _OK_Button.Location = new System.Drawing.Point(_OK_Button.Location.X, iTreeHeight + 6);
-                _Cancel_Button.Location = new System.Drawing.Point(_Cancel_Button.Location.X, iTreeHeight + 6);
+                int iListHeight = iRows * 22 + 4;
+                _ListView.Size = new Size(_ListView.Size.Width, iListHeight);
+                _OK_Button.Location = new System.Drawing.Point(_OK_Button.Location.X, iListHeight + 6);
+                _Cancel_Button.Location = new System.Drawing.Point(_Cancel_Button.Location.X, iListHeight + 6);
 
                 // The buttons sit 6 pixels below the list and the control ends 3 pixels below
                 // them: with 114 that is 120 + 24 + 3 = 147.

@@ -287,17 +287,17 @@ namespace N_Protocol_FAS
             // for an STX frame.
             if (oFrame_Tx_FAS.IsACKFrame) 
             {
-                abyTransmitBuffer = new byte[] {6}; // ACK value 
+                abyTransmitBuffer = new byte[] { (byte)N_Generics.CGenerics.ASCII._ACK };
                 Status = EProtocolStatus_FAS.WAITING_FOR_STX;
             }
             else if (oFrame_Tx_FAS.IsNAKFrame)
             {
-                abyTransmitBuffer = new byte[] { 21 }; // NAK value
+                abyTransmitBuffer = new byte[] { (byte)N_Generics.CGenerics.ASCII._NAK };
                 Status = EProtocolStatus_FAS.WAITING_FOR_STX;
             }
             else if (oFrame_Tx_FAS.IsCANFrame)
             {
-                abyTransmitBuffer = new byte[] { 24 }; // CAN value
+                abyTransmitBuffer = new byte[] { (byte)N_Generics.CGenerics.ASCII._CAN };
                 Status = EProtocolStatus_FAS.WAITING_FOR_STX;
             }
             else

@@ -207,10 +207,9 @@ namespace N_Protocol_FTL
 			if(bSent) {
 				StartTimeout(TimeoutParameter_FTL_AT, TimeoutEvent);
 				
-				byte[] abyReadData = new byte[1024];
 				// The reply is only what the first Read delivers, up to 300 bytes. A frame split
 				// across packets is cut off at that point.
-				abyReadData = ReadFromDevice();
+				byte[] abyReadData = ReadFromDevice();
 				// A data reply sends its ACK over a connection of its own, which replaces client;
 				// the field is set back so that this call closes its own connection.
 				TcpClient oClient = client;
@@ -252,7 +251,7 @@ namespace N_Protocol_FTL
 				// AnalyzeIncomingTcpIp relies on that to stop.
 				client.ReceiveBufferSize = 300;
 				bytesToRead = new byte[client.ReceiveBufferSize];
-				int numberOfBytesRead = this.networkStream.Read(bytesToRead, 0, client.ReceiveBufferSize);
+				this.networkStream.Read(bytesToRead, 0, client.ReceiveBufferSize);
 			}
 			catch (Exception Ex)
 			{
@@ -275,12 +274,11 @@ namespace N_Protocol_FTL
 		public void DisplayTcpIpMessage(byte[] byMessage)
 		{
 			string strMessage = RemoveStartEnd_FTL(byMessage);
-			// Byte 1 is the type char: 65 is 'A' and 84 is 'T'. A 7-byte frame is a control frame
-			// with no content.
-			if(byMessage.Length == 7 && byMessage[1].ToString() == "65"){
+			// Byte 1 is the type char. A 7-byte frame is a control frame with no content.
+			if(byMessage.Length == 7 && byMessage[1] == 'A'){
 				CMainForm._oActivityView.ShowArchiveEntry_Invoke(new CArchiveEntry(DateTime.Now,CArchiveEntry.EArchiveType.OUTPUT_ACK,"<<A_ACK>"));
 			}
-			else if(byMessage.Length == 7 && byMessage[1].ToString() == "84"){
+			else if(byMessage.Length == 7 && byMessage[1] == 'T'){
 				CMainForm._oActivityView.ShowArchiveEntry_Invoke(new CArchiveEntry(DateTime.Now,CArchiveEntry.EArchiveType.OUTPUT_TEF,"<<T_TEF>"));
 			}
 			else if(byMessage.Length > 3)
@@ -311,14 +309,14 @@ namespace N_Protocol_FTL
 			// the static strActualFrameType. A "CAN" command goes out as 'C' and leaves the
 			// alternation as it was.
 			if(strCommand == "CAN"){
-				abyTcpIpMessage[i] = (byte)67;
+				abyTcpIpMessage[i] = (byte)'C';
 			}
 			else if(strActualFrameType == "I"){
-				abyTcpIpMessage[i] = (byte)69;
+				abyTcpIpMessage[i] = (byte)'E';
 				strActualFrameType = "E";
 			}
 			else if(strActualFrameType == "E"){
-				abyTcpIpMessage[i] = (byte)73;
+				abyTcpIpMessage[i] = (byte)'I';
 				strActualFrameType = "I";
 			}
 			i++;
@@ -341,17 +339,17 @@ namespace N_Protocol_FTL
 			// The CRC covers everything before the four checksum characters: STX, type char,
 			// command and ETX. For a 3-char command the frame is 10 bytes and the CRC runs over
 			// the first 6.
-			UInt16 tt = CRC16_14116(abyTcpIpMessage, abyTcpIpMessage.Length-4);
+			UInt16 u16CRC16 = CRC16_14116(abyTcpIpMessage, abyTcpIpMessage.Length-4);
 			i++;
 			// The 16-bit CRC is sent as four uppercase hex characters, high byte first, each byte
 			// as high nibble then low nibble. A CRC of 0x3A7F goes out as '3','A','7','F'.
-			abyTcpIpMessage[i] = ASCII_High((byte)(tt>>8));
+			abyTcpIpMessage[i] = ASCII_High((byte)(u16CRC16>>8));
 			i++;
-			abyTcpIpMessage[i] = ASCII_Low((byte)(tt>>8));
+			abyTcpIpMessage[i] = ASCII_Low((byte)(u16CRC16>>8));
 			i++;
-			abyTcpIpMessage[i] = ASCII_High((byte)(tt & 0x00ff));
+			abyTcpIpMessage[i] = ASCII_High((byte)(u16CRC16 & 0x00ff));
 			i++;
-			abyTcpIpMessage[i] = ASCII_Low((byte)(tt & 0x00ff));
+			abyTcpIpMessage[i] = ASCII_Low((byte)(u16CRC16 & 0x00ff));
 			strLastTelegram = CConverterMethods.ByteArrayToString(abyTcpIpMessage);
 			_strLastFrame = "";
 			return abyTcpIpMessage;
@@ -392,24 +390,24 @@ namespace N_Protocol_FTL
 
 		public byte[] BuildControlFrame(string strType)
 		{
-			byte[] abyT = new byte[7];
-			abyT[0] = (byte)ASCII._STX;
+			byte[] abyControlFrame = new byte[7];
+			abyControlFrame[0] = (byte)ASCII._STX;
 			// An unknown strType leaves byte 1 as 0, but the CRC is still computed over it.
-			if(strType == "ACK") abyT[1] = 65;
-			else if(strType == "TEF") abyT[1] = 84;
-			else if(strType == "CAN") abyT[1] = 67;
-			abyT[2] = (byte)ASCII._ETX;
+			if(strType == "ACK") abyControlFrame[1] = (byte)'A';
+			else if(strType == "TEF") abyControlFrame[1] = (byte)'T';
+			else if(strType == "CAN") abyControlFrame[1] = (byte)'C';
+			abyControlFrame[2] = (byte)ASCII._ETX;
 
 			// Control frames take their CRC over STX, type char and ETX only, which is 3 bytes.
-			UInt16 tt = CRC16_14116(abyT, abyT.Length-4);
-			abyT[3] = ASCII_High((byte)(tt>>8));
-			abyT[4] = ASCII_Low((byte)(tt>>8));
-			abyT[5] = ASCII_High((byte)(tt & 0x00ff));
-			abyT[6] = ASCII_Low((byte)(tt & 0x00ff));
+			UInt16 u16CRC16 = CRC16_14116(abyControlFrame, abyControlFrame.Length-4);
+			abyControlFrame[3] = ASCII_High((byte)(u16CRC16>>8));
+			abyControlFrame[4] = ASCII_Low((byte)(u16CRC16>>8));
+			abyControlFrame[5] = ASCII_High((byte)(u16CRC16 & 0x00ff));
+			abyControlFrame[6] = ASCII_Low((byte)(u16CRC16 & 0x00ff));
 
-			strLastTelegram = CConverterMethods.ByteArrayToString(abyT);
+			strLastTelegram = CConverterMethods.ByteArrayToString(abyControlFrame);
 
-			return abyT;
+			return abyControlFrame;
 		}
 		private UInt16 CRC16_14116(byte[] abyTest)
 		{
@@ -955,12 +953,12 @@ namespace N_Protocol_FTL
 			}
 			
 			
-			int chTemp;
+			int iIndex;
 			// Content runs from index 2 up to the char before ETX; the type char at index 1 is not
 			// checked here.
-			for(chTemp = 2; chTemp<iLenProtocolBuffer-5;++chTemp)
+			for(iIndex = 2; iIndex<iLenProtocolBuffer-5;++iIndex)
 			{
-				if(InvalidContentChar_FTL(_strReadProtocolBuffer[chTemp]))
+				if(InvalidContentChar_FTL(_strReadProtocolBuffer[iIndex]))
 				{
 					return ETelegramError.WRONG_CHAR_FORMAT;
 				}

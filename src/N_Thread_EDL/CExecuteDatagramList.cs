@@ -100,14 +100,14 @@ namespace N_Thread_EDL
                     {
                         if (CMainForm._oProtocol_FAS.TransmitFrame_FAS(_oFrame_Tx))
                         {
-                            CMainForm._oActivityView.ShowArchiveEntry_Invoke(new CArchiveEntry(DateTime.Now, _oFrame_Tx as CFrame));
+                            CMainForm._oActivityView.ShowArchiveEntry_Invoke(new CArchiveEntry(DateTime.Now, _oFrame_Tx));
                         }
                     }
                     else if (_oCurrentDatagram.DatagramProtocolType_FTL)
                     {
                         if (CMainForm._oProtocol_FTL.TransmitFrame_FTL(_oFrame_Tx))
                         {
-                            CMainForm._oActivityView.ShowArchiveEntry_Invoke(new CArchiveEntry(DateTime.Now, _oFrame_Tx as CFrame));
+                            CMainForm._oActivityView.ShowArchiveEntry_Invoke(new CArchiveEntry(DateTime.Now, _oFrame_Tx));
                             // Only FTL frames feed the ADF summary; FAS frames never reach it.
                             ADF_Support(_oFrame_Tx as CFrame_Tx_FTL);
                         }

@@ -113,8 +113,7 @@ namespace N_Timeout
         public Object Clone()
         {
             // All fields are value types or immutable strings, so a member-wise copy is a full copy.
-            Object obj = MemberwiseClone();
-            return obj;
+            return MemberwiseClone();
         }
 
         public enum ETimeoutType

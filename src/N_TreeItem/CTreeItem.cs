@@ -48,7 +48,7 @@ namespace N_TreeItem
         }
 
         private TreeNode _oTreeNode;
-        private TreeNode TreeNodex
+        private TreeNode TreeNode
         {
             get
             {
@@ -90,11 +90,11 @@ namespace N_TreeItem
         /// <summary>
         /// This is static, so the flag is shared by every tree item rather than held per item.
         /// </summary>
-        private static bool _s_bFMCSeciurityKeySet = false;
-        public static bool sFMCSeciurityKeySet
+        private static bool _s_bFMCSecurityKeySet = false;
+        public static bool sFMCSecurityKeySet
         {
-            get { return _s_bFMCSeciurityKeySet; }
-            set { _s_bFMCSeciurityKeySet = value; }
+            get { return _s_bFMCSecurityKeySet; }
+            set { _s_bFMCSecurityKeySet = value; }
 
         }
         #endregion Attributes
@@ -108,7 +108,7 @@ namespace N_TreeItem
         /// </summary>
         public void SetTreeNode(TreeNode oTreeNode)
         {
-            TreeNodex = oTreeNode;
+            TreeNode = oTreeNode;
             FullPath = oTreeNode.FullPath;
             // Everything from the first space onward is dropped, removing any value text appended
             // to the node label. For example, "A\B(2) = 5" becomes "A\B(2)".
@@ -137,8 +137,7 @@ namespace N_TreeItem
         /// </summary>
         public void ShowValueInTreeNode(string strNameWithIndexAndValue)
         {
-            TreeNode oTreeNode = TreeNodex;
-            oTreeNode.Text = strNameWithIndexAndValue;
+            TreeNode.Text = strNameWithIndexAndValue;
         }
 
 

@@ -128,7 +128,7 @@ namespace N_TreeItemAttribute
 
                         oNode = new CTreeItemAttributeNode (iItemDepth, oTreeItemAttribute);
                         while (reader.MoveToNextAttribute ()) {  //Get all attributes
-                            oNode.AddAllowedAttributeValue (reader.Name, reader.Value);
+                            oNode.AddAllowedAttributValue (reader.Name, reader.Value);
                         }
                         if (oNode.Validation_OK () == true) {
                             oTreeItemInputAttributeList.Clear ();
@@ -243,11 +243,11 @@ namespace N_TreeItemAttribute
 
 
 
-        private bool AnyParentIsArray (Boolean[] abParentNodeOpen, int iItemDethIndex)
+        private bool AnyParentIsArray (Boolean[] abParentNodeOpen, int iItemDepthIndex)
         {
             // Checks only the levels above the item itself, so the item's own array flag never
             // counts.
-            for (int i = 0; i < iItemDethIndex; i++) {
+            for (int i = 0; i < iItemDepthIndex; i++) {
                 if (abParentNodeOpen[i] == true) return true;
             }
             return false;
@@ -349,7 +349,7 @@ namespace N_TreeItemAttribute
         private string BuildNodePathWithoutIndex (List<CTreeItemAttribute> oTreeItemAttributeList, int iNodeChildIndex)
         {
             string strNodePathWithoutIndex = string.Empty;
-            int iDepth = oTreeItemAttributeList [iNodeChildIndex].ItemDepth; ;
+            int iDepth = oTreeItemAttributeList [iNodeChildIndex].ItemDepth;
             for (int i = iNodeChildIndex; i >= 0; i--) {
                 if (oTreeItemAttributeList [i].ItemTypeIsROOTorNODE && oTreeItemAttributeList [i].ItemDepth == iDepth) {
                     if (!string.IsNullOrEmpty (strNodePathWithoutIndex))
@@ -390,13 +390,10 @@ namespace N_TreeItemAttribute
         {
             if (oTreeItemAttribute is CTreeItemAttributeRoot)
                 return oTreeItemAttribute.NameWithIndex;
-            else if (oTreeItemAttribute is CTreeItemAttributeNode) {
-                CTreeItemAttributeNode oNode = (CTreeItemAttributeNode)oTreeItemAttribute;
-                return oNode.NameWithIndex;
-            } else if (oTreeItemAttribute is CTreeItemAttributeVariable) {
-                CTreeItemAttributeVariable oVariable = (CTreeItemAttributeVariable)oTreeItemAttribute;
-                return oVariable.NameWithIndex;
-            }
+            else if (oTreeItemAttribute is CTreeItemAttributeNode)
+                return oTreeItemAttribute.NameWithIndex;
+            else if (oTreeItemAttribute is CTreeItemAttributeVariable)
+                return oTreeItemAttribute.NameWithIndex;
             else
                 return "???";
         }   //   End    private string GetName (CTreeItemAttribute oTreeItemAttribute)

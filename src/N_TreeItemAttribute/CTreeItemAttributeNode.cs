@@ -15,12 +15,6 @@ namespace N_TreeItemAttribute
         }
 
 
-        public void AddAllowedAttributeValue(string strAttributName, string strAttributValue)
-        {
-            AddAllowedAttributValue(strAttributName, strAttributValue);
-        }
-
-
         public bool Validation_OK()
         {
             if (!NodeVariableValidation_OK())

@@ -150,9 +150,7 @@ namespace N_TreeItemAttribute
         public object Clone()
         {
             // all fields are value types or immutable strings, so a member copy is a full copy
-            object obj = this.MemberwiseClone();
-
-            return obj;
+            return this.MemberwiseClone();
         }
         #endregion
     }

@@ -300,8 +300,7 @@ namespace N_TreeItemContext
             {
                 strDatagram = "ENQ," + DlgTreeItemList.GetTreePath(TreeItemIdx);
 
-                byte[] bytTcpIpDatagram = new Byte[strDatagram.Length + 7];
-                bytTcpIpDatagram = CMainForm._oProtocol_FTL.Build_FTL_TcpIp(strDatagram);
+                byte[] bytTcpIpDatagram = CMainForm._oProtocol_FTL.Build_FTL_TcpIp(strDatagram);
                 CMainForm._oProtocol_FTL.WriteTcpIpData(bytTcpIpDatagram);
             }
             else if (DlgTreeItem.TreeItemAttribute.ProtocolIsFTL)
@@ -371,8 +370,7 @@ namespace N_TreeItemContext
 
                 if (CMainForm._bTcpIpActive)
                 {
-                    byte[] bytTcpIpDatagram = new Byte[strDatagram.Length + 7];
-                    bytTcpIpDatagram = CMainForm._oProtocol_FTL.Build_FTL_TcpIp(strDatagram);
+                    byte[] bytTcpIpDatagram = CMainForm._oProtocol_FTL.Build_FTL_TcpIp(strDatagram);
                     CMainForm._oProtocol_FTL.WriteTcpIpData(bytTcpIpDatagram);
                 }
                 else if (DlgTreeItem.TreeItemAttribute.ProtocolIsFTL)
@@ -396,8 +394,7 @@ namespace N_TreeItemContext
             {
                 strDatagram = "CLR," + DlgTreeItemList.GetTreePath(TreeItemIdx);
 
-                byte[] bytTcpIpDatagram = new Byte[strDatagram.Length + 7];
-                bytTcpIpDatagram = CMainForm._oProtocol_FTL.Build_FTL_TcpIp(strDatagram);
+                byte[] bytTcpIpDatagram = CMainForm._oProtocol_FTL.Build_FTL_TcpIp(strDatagram);
                 CMainForm._oProtocol_FTL.WriteTcpIpData(bytTcpIpDatagram);
             }
             else if (DlgTreeItem.TreeItemAttribute.ProtocolIsFTL)
@@ -417,7 +414,7 @@ namespace N_TreeItemContext
         }
 
 
-        private void _CopySystem_411_Time_Click(object sender, System.EventArgs e)
+        private void _CopySystem_411_DateTime_Click(object sender, System.EventArgs e)
         {
             // Filling in the system time highlights Write, since a write is the next expected
             // step.
@@ -585,11 +582,11 @@ namespace N_TreeItemContext
             // active appears in the same place.
             _pWriteBoxLocation       = _GroupBox_Write_1.Location;
 
-            var iWith = Size.Width;
+            var iWidth = Size.Width;
             // The fixed height of 280 hides the frames the designer stacks further down (Y 231,
             // 333, 434, 536); only frames moved up to the write location or beside the Info button
             // are seen.
-            Size = new Size(iWith, 280);
+            Size = new Size(iWidth, 280);
 
 
 
@@ -894,7 +891,7 @@ namespace N_TreeItemContext
             this._Button_GetSystem_411_DateTime.TabIndex = 11;
             this._Button_GetSystem_411_DateTime.Text = "..";
             this._Button_GetSystem_411_DateTime.UseVisualStyleBackColor = false;
-            this._Button_GetSystem_411_DateTime.Click += new System.EventHandler(this._CopySystem_411_Time_Click);
+            this._Button_GetSystem_411_DateTime.Click += new System.EventHandler(this._CopySystem_411_DateTime_Click);
             // 
             // _GroupBox_Write_411_DateTime
             // 

@@ -114,7 +114,7 @@ namespace N_TreeView
     /// </summary>
     public CTreeView(TreeView EMIS_Tree, CTreeItemList oTreeItemList)
     {
-      TreeNode newTreeNode = new TreeNode();
+      TreeNode newTreeNode;
       // Holds the last node added at each level. Six slots allow levels 0 to 5.
       TreeNode[] treeNodeArray = new TreeNode[6];
 

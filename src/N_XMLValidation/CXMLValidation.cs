@@ -272,7 +272,7 @@ namespace N_XMLValidation
 
         private static void BuildErrorString(EValidationResult eValidationResult, Exception e)
         {
-            _strValidationError = eValidationResult.ToString() + "\r\n" + e.Message.ToString();
+            _strValidationError = eValidationResult.ToString() + "\r\n" + e.Message;
             // Only schema exceptions carry line and position, so other exceptions give just the
             // message.
             if (e is XmlSchemaException)
@@ -289,7 +289,7 @@ namespace N_XMLValidation
 
         private static void BuildErrorString(EValidationResult eValidationResult, ValidationEventArgs e)
         {
-            _strValidationError = eValidationResult.ToString() + "\r\n" + e.Message.ToString() + "\r\n" + "Line: " + e.Exception.LineNumber.ToString() + " / Position: " + e.Exception.LinePosition.ToString();
+            _strValidationError = eValidationResult.ToString() + "\r\n" + e.Message + "\r\n" + "Line: " + e.Exception.LineNumber.ToString() + " / Position: " + e.Exception.LinePosition.ToString();
         }
 
     }
