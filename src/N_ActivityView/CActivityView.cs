@@ -177,27 +177,27 @@ namespace N_ActivityView {
       oItem.SubItems.Add(strTime);
 
       string strNewLine;
-      int    ix    = 0;
-      int    len   = strLineText.Length;
-      bool   first = true;
-      int    tl;
+      int    iStartIdx    = 0;
+      int    iRestLength  = strLineText.Length;
+      bool   bFirstLine   = true;
+      int    iChunkLength;
       // Text is cut into chunks of at most 80 characters; a 200 character line gives 80, 80 and
       // 40, and only the first chunk shares the row with the icon, date and time. An empty text
       // adds no action subitem at all.
-      while (len > 0) {
-        tl = len;
-        if (tl > 80) tl = 80;
-        strNewLine = strLineText.Substring(ix, tl);
+      while (iRestLength > 0) {
+        iChunkLength = iRestLength;
+        if (iChunkLength > 80) iChunkLength = 80;
+        strNewLine = strLineText.Substring(iStartIdx, iChunkLength);
 
-        if (first) {
+        if (bFirstLine) {
           oItem.SubItems.Add(strNewLine);
-          first = false;
+          bFirstLine = false;
         }
         else { 
           ContinueLine(strNewLine);
         }
-        ix  += tl;
-        len -= tl;
+        iStartIdx   += iChunkLength;
+        iRestLength -= iChunkLength;
       }
       oItem.EnsureVisible();
     }

@@ -1953,7 +1953,7 @@ namespace N_BrileVia
         	}
         	
             _oComPort.Close();
-        }	// enf of 'MainForm_FormClosing'
+        }	// end of 'MainForm_FormClosing'
         
         /// <summary>
         /// Closing the main form ends the whole application.

@@ -1141,9 +1141,9 @@ namespace N_Protocol_FTL
 
 		public static UInt16 Build_CRC16(string strPreparedFrame, int iBuildLength)
 		{
-			return Build_CRC16x(CConverterMethods.StringToByteArray(strPreparedFrame),iBuildLength);
+			return Build_CRC16(CConverterMethods.StringToByteArray(strPreparedFrame),iBuildLength);
 		}
-		private static UInt16 Build_CRC16x(byte[] abyPreparedFrame, int iBuildLength)
+		private static UInt16 Build_CRC16(byte[] abyPreparedFrame, int iBuildLength)
 		{
 			UInt16 u16Cont = 0xa001;
 			int iBytindex;
