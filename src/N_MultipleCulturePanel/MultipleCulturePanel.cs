@@ -118,7 +118,7 @@ namespace N_MultipleCulturePanel
         [Description("Visible")]
         [Category("_Comp.")]
         [Browsable(true)]
-        public bool Visible
+        public new bool Visible
         {
             // This shows or hides only the picture box; the panel itself stays visible.
             set { this._PictureBox.Visible = value; }

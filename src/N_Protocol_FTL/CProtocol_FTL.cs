@@ -910,7 +910,7 @@ namespace N_Protocol_FTL
 			set {_oFrame_Rx_FTL = value;}
 		}
 
-		public EProtocolStatus_FTL Status
+		public new EProtocolStatus_FTL Status
 		{
 			get {return (EProtocolStatus_FTL)base.Status;}
 			set {base.Status = (EProtocolStatus)value;}

@@ -63,7 +63,7 @@ namespace N_TreeItemAttribute
         /// This hides the base virtual rather than overriding it. When called through a base-typed
         /// reference, it is skipped and Type and Format are not read.
         /// </summary>
-        public void AddAllowedAttributValue(string strAttributName, string strAttributValue)
+        public new void AddAllowedAttributValue(string strAttributName, string strAttributValue)
         {
             base.AddAllowedAttributValue(strAttributName, strAttributValue);
             if (strAttributValue == "Loading") System.Diagnostics.Debug.Write("Loading");
