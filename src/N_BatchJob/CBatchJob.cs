@@ -114,7 +114,7 @@ namespace N_BatchJob
                     {
                         // Control characters other than CR and LF become spaces, so the stored
                         // text stays on one line while its length is kept.
-                        if (strRemainBatch[iInd] < (char)CGenerics.ASCII._SPC)
+                        if (CGenerics.IsLSSpc(strRemainBatch[iInd]))
                         {
                             strRemainBatch = strRemainBatch.Remove(iInd, 1);
                             strRemainBatch = strRemainBatch.Insert(iInd, " "); // replace other control characters inside a job with a space
@@ -168,7 +168,7 @@ namespace N_BatchJob
                     // inside it become spaces, so a tab does not split the job.
                     while ((iInd < iLength) && (CGenerics.IsNotCRorLF(strRemainBatch[iInd])))
                     {
-                        if (strRemainBatch[iInd] < (char)CGenerics.ASCII._SPC)
+                        if (CGenerics.IsLSSpc(strRemainBatch[iInd]))
                         {
                             strRemainBatch = strRemainBatch.Remove(iInd, 1);
                             strRemainBatch = strRemainBatch.Insert(iInd, " ");
